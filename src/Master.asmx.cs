@@ -94,7 +94,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                     if (row[COL.ShipperLinerMaster.Optype].ToString() == "New")
                     {
 
-                        shipperLinerId = Convert.ToInt64(row[COL.ShipperLinerMaster.ShipperLinerId]);
+                        shipperLinerId = Convert.ToInt64(sqlParam.Value);
                     }
                     else
                     {

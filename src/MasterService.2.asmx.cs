@@ -7,6 +7,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Web.Services;
 using ASK.TIMMS.CONSTANTS;
+using Master = ASK.TIMMS.CONSTANTS.Master;
 
 namespace CALLAVEL.TARGET.BS.WebService
 {

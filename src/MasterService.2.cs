@@ -389,9 +389,9 @@ namespace CALLAVEL.TARGET.BS.WebService
                             SqlParam.Direction = System.Data.ParameterDirection.InputOutput;
                             SqlParam.DbType = System.Data.DbType.Int64;
                             Sqlcmd.ExecuteNonQuery();
-                            if (Convert.ToInt64(dTable.Rows[0][ShipperWeight.ShipperwtId]) != 0)
+                            if (Convert.ToInt64(dTable.Rows[i][ShipperWeight.ShipperwtId]) != 0)
                             {
-                                iWeightId = Convert.ToInt64(dTable.Rows[0][ShipperWeight.ShipperwtId]);
+                                iWeightId = Convert.ToInt64(dTable.Rows[i][ShipperWeight.ShipperwtId]);
                             }
                             else
                             {

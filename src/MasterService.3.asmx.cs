@@ -252,7 +252,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                     Sparam = SqlComm.Parameters.Add("@CountryID", dr[TravelDestinationMasters.CountryID].ToString());
                     Sparam = SqlComm.Parameters.Add("@Optype", dr[TravelDestinationMasters.OpType].ToString());
                     Sparam = SqlComm.Parameters.Add("@LocationID", System.Convert.ToInt64(dr[TravelDestinationMasters.LocationID]));
-                    Sparam.Direction = ParameterDirection.Input;
+                    Sparam.Direction = ParameterDirection.InputOutput;
                     Sparam.DbType = DbType.Int64;
                     SqlComm.ExecuteNonQuery();
 
@@ -353,7 +353,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                     Sparam = SqlComm.Parameters.Add("@Financialyear", dr[TravelFlightMasters.Financialyear].ToString());                    
                     Sparam = SqlComm.Parameters.Add("@Optype", dr[TravelFlightMasters.OpType].ToString());
                     Sparam = SqlComm.Parameters.Add("@FlightID", System.Convert.ToInt64(dr[TravelFlightMasters.FlightID]));
-                    Sparam.Direction = ParameterDirection.Input;
+                    Sparam.Direction = ParameterDirection.InputOutput;
                     Sparam.DbType = DbType.Int64;
                     SqlComm.ExecuteNonQuery();
 

@@ -523,7 +523,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
 
                 sqlTran.Commit();
-                return Convert.ToString(strProfitID);
+                return Convert.ToString(lngResult);
             }
 
 

@@ -356,7 +356,10 @@ namespace CALLAVEL.TARGET.BS.WebService
                     sPrm = cmd.Parameters.Add("@ActionStatus", dRow[ComplaintMaillog.ActionStatus].ToString());
                     sPrm = cmd.Parameters.Add("@Attachment", dRow[ComplaintMaillog.Attachment].ToString());
                     sPrm = cmd.Parameters.Add("@LogId", Convert.ToInt64(dRow[ComplaintMaillog.LogId]));
+                    sPrm.Direction = System.Data.ParameterDirection.InputOutput;
+                    sPrm.DbType = DbType.Int64;
                     cmd.ExecuteNonQuery();
+                    LogId = Convert.ToInt64(sPrm.Value);
 
                    
                     

@@ -21,7 +21,7 @@ namespace CALLAVEL.TARGET.BS.WebService
     [WebService(Namespace = "http://tempuri.org/")]
     [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
     [System.ComponentModel.ToolboxItem(false)]
-    public class MasterService : System.Web.Services.WebService
+    public partial class MasterService : System.Web.Services.WebService
     {
         public SqlConnection SqlCon;
         public SqlCommand SqlCmd;

@@ -111,7 +111,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                     prm = SqlCmdTmp.Parameters.Add("@Financialyear", RowHead[MoneyTransferBankMaster.Financialyear].ToString());
                     prm = SqlCmdTmp.Parameters.Add("@Optype", RowHead[MoneyTransferBankMaster.OpType].ToString());
                     prm = SqlCmdTmp.Parameters.Add("@BankID", Convert.ToInt64(RowHead[MoneyTransferBankMaster.BankID]));
-                    prm.Direction = ParameterDirection.Input;
+                    prm.Direction = ParameterDirection.InputOutput;
                     prm.DbType = DbType.Int64;
                     SqlCmdTmp.ExecuteNonQuery();
 
@@ -203,7 +203,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                     prm = SqlCmdTmp.Parameters.Add("@Financialyear", RowHead[MoneyTransferSourceCompanyMaster.Financialyear].ToString());
                     prm = SqlCmdTmp.Parameters.Add("@Optype", RowHead[MoneyTransferSourceCompanyMaster.OpType].ToString());
                     prm = SqlCmdTmp.Parameters.Add("@CompanyID", Convert.ToInt64(RowHead[MoneyTransferSourceCompanyMaster.CompanyID]));
-                    prm.Direction = ParameterDirection.Input;
+                    prm.Direction = ParameterDirection.InputOutput;
                     prm.DbType = DbType.Int64;
                     SqlCmdTmp.ExecuteNonQuery();
 
@@ -504,7 +504,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
                     prm = SqlCmdTmp.Parameters.Add("@Optype", RowHead[MoneyTransferBankReceipt.OpType].ToString());
                     prm = SqlCmdTmp.Parameters.Add("@ReceiptId", Convert.ToInt64(RowHead[MoneyTransferBankReceipt.ReceiptId]));
-                    prm.Direction = ParameterDirection.Input;
+                    prm.Direction = ParameterDirection.InputOutput;
                     prm.DbType = DbType.Int64;
                     SqlCmdTmp.ExecuteNonQuery();
 
@@ -573,7 +573,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                     prm = SqlCmdTmp.Parameters.Add("@PaymentId", Convert.ToInt64(RowHead[MoneyTransferBankReceipt.PaymentId].ToString()));                    
                     prm = SqlCmdTmp.Parameters.Add("@Optype", RowHead[MoneyTransferBankReceipt.OpType].ToString());
                     prm = SqlCmdTmp.Parameters.Add("@ReceiptDetailId", Convert.ToInt64(RowHead[MoneyTransferBankReceipt.ReceiptDetailId]));
-                    prm.Direction = ParameterDirection.Input;
+                    prm.Direction = ParameterDirection.InputOutput;
                     prm.DbType = DbType.Int32;
                     SqlCmdTmp.ExecuteNonQuery();
 
@@ -774,7 +774,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                     prm = SqlCmdTmp.Parameters.Add("@Financialyear", RowHead[ForexAgentClass.Financialyear].ToString());
                     prm = SqlCmdTmp.Parameters.Add("@Optype", RowHead[ForexAgentClass.OpType].ToString());
                     prm = SqlCmdTmp.Parameters.Add("@AgentId", Convert.ToInt64(RowHead[ForexAgentClass.AgentID]));
-                    prm.Direction = ParameterDirection.Input;
+                    prm.Direction = ParameterDirection.InputOutput;
                     prm.DbType = DbType.Int64;
                     SqlCmdTmp.ExecuteNonQuery();
 

@@ -1,5 +1,4 @@
 using ASK.TIMMS.CONSTANTS;
-using CALLAVEL.TIMMS.KAP.BL;
 using System;
 using System.Linq;
 using System.Web;

@@ -3,9 +3,7 @@ using System.Data.SqlClient;
 using System.Data;
 
 using System.Web;
-using Target.Library.WebService;
 using System.Web.Services;
-using Target.Library;
 using System.Xml;
 using ASK.TIMMS.CONSTANTS;
 

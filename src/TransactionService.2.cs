@@ -11,6 +11,7 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Security;
 using ASK.TIMMS.CONSTANTS;
+using Transaction = ASK.TIMMS.CONSTANTS.Transaction;
 namespace CALLAVEL.TARGET.BS.WebService
 {
     /// <summary>

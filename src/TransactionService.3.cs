@@ -7,7 +7,6 @@ using System.Data.SqlClient;
 using System.Xml;
 
 using ASK.TIMMS.CONSTANTS;
-using CALLAVEL.TARGET.BS.CommonService;
 
 namespace CALLAVEL.TARGET.BS.WebService
 {

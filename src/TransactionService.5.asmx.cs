@@ -11,6 +11,7 @@ using System.Web.Services;
 using System.ComponentModel;
 using System.Xml;
 using ASK.TIMMS.CONSTANTS;
+using Transaction = ASK.TIMMS.CONSTANTS.Transaction;
 
 namespace CALLAVEL.TARGET.BS.WebService
 {

@@ -10,6 +10,7 @@ using System.Data.SqlTypes;
 using System.Data.SqlClient;
 
 using ASK.TIMMS.CONSTANTS;
+using Transaction = ASK.TIMMS.CONSTANTS.Transaction;
 
 namespace CALLAVEL.TARGET.BS.WebService
 {

@@ -7,6 +7,7 @@ using System.Xml;
 using System.Data;
 using System.Data.SqlClient;
 using ASK.TIMMS.CONSTANTS;
+using Transaction = ASK.TIMMS.CONSTANTS.Transaction;
 namespace CALLAVEL.TARGET.BS.WebService
 {
     public partial class TransactionService : System.Web.Services.WebService

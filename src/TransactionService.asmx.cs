@@ -179,7 +179,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 sqlComm.ExecuteNonQuery();
                                 RecordId1 = Convert.ToInt64(param.Value);
 
-                                row = ds.Tables[BookingOrderConstatnts.TableName].Rows[0];
+                                DataRow row = ds.Tables[BookingOrderConstatnts.TableName].Rows[0];
                                 if (row[BookingOrderConstatnts.Optype].ToString() != "Delete")
                                 {
                                     // Save Tracking

@@ -14,7 +14,7 @@ namespace CALLAVEL.TARGET.BS.WebService
     [WebService(Namespace = "http://tempuri.org/")]
     [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
     [System.ComponentModel.ToolboxItem(false)]
-    public class TransactionService : System.Web.Services.WebService
+    public partial class TransactionService : System.Web.Services.WebService
     {
         public SqlConnection SqlCon;
         public SqlCommand SqlCmd;

@@ -11,7 +11,7 @@ using ASK.TIMMS.CONSTANTS.Master;
 
 namespace CALLAVEL.TARGET.BS.WebService
 {
-    public partial class MasterService : WebService
+    public partial class MasterService : System.Web.Services.WebService
     {
         #region BoxMaster
 
