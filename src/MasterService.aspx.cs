@@ -165,7 +165,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                 {
                     foreach (SqlParameter param1 in Parameters)
                     {
-                        cmd.Parameters.AddWithValue(param1.ParameterName, param1.Value);
+                        cmd.Parameters.Add(param1);
                     }
                 }
                 cmd.Connection = SqlCon;
@@ -174,7 +174,8 @@ namespace CALLAVEL.TARGET.BS.WebService
             catch (Exception ex)
             { DisposeConnect(); return "Error: " + ex.Message; }
             DisposeConnect();
-            return Parameters[0].Value.ToString();
+            string strout = Parameters[0].Value.ToString(); Parameters = null;
+            return strout;
 
         }
 

@@ -108,6 +108,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                 return ex.Message;
             }
             DisposeConnect();
+            Parameters = null;
             return "";
         }
         [WebMethod]
@@ -129,7 +130,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                     {
                         Param = Param_loopVariable;
 
-                        SqlCmd.Parameters.AddWithValue(Param.ParameterName, Param.Value);
+                        SqlCmd.Parameters.Add(Param);
                     }
 
                 }
@@ -142,7 +143,8 @@ namespace CALLAVEL.TARGET.BS.WebService
                 return "Error: " + ex.Message;
             }
             DisposeConnect();
-            return Parameters[0].Value.ToString();
+            string RetValue = Parameters[0].Value.ToString(); Parameters = null;
+            return RetValue;
         }
         [WebMethod]
         public string SaveDeleteHistory(string DOc, Int64 TranNo)
@@ -203,6 +205,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                 return ex.Message;
             }
             DisposeConnect();
+            Parameters = null;
             return "";
         }
         [WebMethod()]
@@ -268,7 +271,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
                 Xdoc = new XmlDocument();
                 Xdoc = GetXMLDoc(DS);
-
+                Parameters = null;
 
             }
             catch (Exception ex)
@@ -1566,7 +1569,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                     if (EMPHeadRow["OpType"].ToString() == "New")
                         id = System.Convert.ToInt64(Param.Value);
                     else
-                        id = System.Convert.ToInt64(EMPHeadRow["Emp_Code"]);
+                        id = System.Convert.ToInt64(EMPHeadRow["Emp_Id"]);
 
                 }
 
