@@ -138,6 +138,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (System.Exception ex)
             {
+                Parameters = null;
                 DataTable Table = new DataTable("Error");
                 DataRow row = null;
                 try

@@ -172,7 +172,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                 cmd.ExecuteNonQuery();
             }
             catch (Exception ex)
-            { DisposeConnect(); return "Error: " + ex.Message; }
+            { DisposeConnect(); Parameters = null; return "Error: " + ex.Message; }
             DisposeConnect();
             string strout = Parameters[0].Value.ToString(); Parameters = null;
             return strout;

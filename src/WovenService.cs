@@ -104,6 +104,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (Exception ex)
             {
+                Parameters = null;
                 DisposeConnect();
                 return ex.Message;
             }
@@ -139,6 +140,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (Exception ex)
             {
+                Parameters = null;
                 DisposeConnect();
                 return "Error: " + ex.Message;
             }
@@ -201,6 +203,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (Exception ex)
             {
+                Parameters = null;
                 DisposeConnect();
                 return ex.Message;
             }
@@ -276,6 +279,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (Exception ex)
             {
+                Parameters = null;
                 DataTable dtblError = new DataTable("Error");
                 DataRow dRow = null;
 
@@ -407,6 +411,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (Exception ex)
             {
+                Parameters = null;
                 DataTable dtblError = new DataTable("Error");
                 DataRow dRow = null;
 
@@ -475,6 +480,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (Exception ex)
             {
+                Parameters = null;
                 DataTable dtblError = new DataTable("Error");
                 DataRow dRow = null;
 

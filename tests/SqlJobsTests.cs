@@ -194,21 +194,22 @@ namespace BackEnd.Tests
         [Fact]
         public void A_faulty_statement_is_answered_with_the_methods_own_error_text()
         {
-            string bad = $"SELECT * FROM {T}", noTable = $"relation \"{T}\" does not exist", noProc = $"function {F}() does not exist";
+            string bad = $"SELECT * FROM {T}", noTable = $"relation \"{T}\" does not exist", noProc = $"function {F}(x => ";
+            var p = Param("@x", 1L);
             Assert.Contains(noTable, NonQuery(bad));
             foreach (var s in new[] { M, W })
             {
                 Assert.Contains(noTable, Soap.Text(s, "ExecuteScalar", ("Query", bad)));
-                Assert.StartsWith("Error: " + noProc, Soap.Text(s, "ExecuteProcedure", ("ProcedureName", F)));
-                Assert.Contains(noProc, Message(Soap.Call(s, "FillDatasetFromProcedure", ("ProcedureName", F))));
+                Assert.StartsWith("Error: " + noProc, Soap.Text(s, "ExecuteProcedure", ("ProcedureName", F), p));
+                Assert.Contains(noProc, Message(Soap.Call(s, "FillDatasetFromProcedure", ("ProcedureName", F), p)));
                 Assert.Empty(Rows(Soap.Call(s, "ExecuteQuery", ("StrQry", bad))));
                 Assert.Empty(Rows(Soap.Call(s, "ReturnDatasetFromQuery", ("StrQry", bad))));
             }
-            Assert.Contains(noTable, Soap.Text(W, "EcecuteQuery", ("Query", bad)));
-            Assert.Contains(noProc, Soap.Text(W, "EcecuteProcedure", ("ProcedureName", F)));
-            Assert.Contains(noTable, Message(Soap.Call(W, "FillDatasetFromQuery", ("Query", bad))));
+            Assert.Contains(noTable, Soap.Text(W, "EcecuteQuery", ("Query", bad + " WHERE @x = 1"), p));
+            Assert.Contains(noProc, Soap.Text(W, "EcecuteProcedure", ("ProcedureName", F), p));
+            Assert.Contains(noTable, Message(Soap.Call(W, "FillDatasetFromQuery", ("Query", bad + " WHERE @x = 1"), p)));
             Assert.Contains(noTable, Message(Soap.Call(W, "FillDatasetFromQuery_new", ("Query", bad))));
-            Assert.Contains(noProc, Message(Soap.Call(W, "ReturnDatasetFromProcedure", ("ProcedureName", F))));
+            Assert.Contains(noProc, Message(Soap.Call(W, "ReturnDatasetFromProcedure", ("ProcedureName", F), p)));
         }
     }
 }
