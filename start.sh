@@ -5,7 +5,7 @@ set -euo pipefail
 ROOT=$(cd "$(dirname "$0")" && pwd)
 RUN="$ROOT/.run"
 HTTP_PORT=${HTTP_PORT:-8080}
-mkdir -p "$RUN" /var/tmp/target
+mkdir -p "$RUN" /var/tmp/target /var/tmp/target/backup /var/tmp/target/backup-alter /var/tmp/target/db-backup "$ROOT/src/FileUpload/Files"
 up() { (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null; }
 wait_port() { for _ in $(seq 1 120); do up "$1" && return 0; sleep 0.5; done; echo "start: port $1 did not open" >&2; return 1; }
 
@@ -35,10 +35,18 @@ if [ -f "$ROOT/stubs/SqlServer/bin/SqlServer.dll" ] && ! up 1433; then
   wait_port 1433
 fi
 
+# The SMS gateway stand-in (HTTP on 127.0.0.1:3128; the web server reaches it as its http_proxy), logging to .run/sms.log.
+up 3128 || { setsid nohup /usr/bin/python3 "$ROOT/stubs/SmsGateway/sms_gateway.py" 3128 "$RUN/sms.log" >"$RUN/sms.out" 2>&1 </dev/null &
+  wait_port 3128; }
+
+# The SMTP server: Debian's python3-aiosmtpd on 127.0.0.1:2525, printing each message it receives to .run/smtp.log.
+up 2525 || { PYTHONUNBUFFERED=1 setsid nohup /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:2525 >>"$RUN/smtp.log" 2>&1 </dev/null &
+  wait_port 2525; }
+
 # The web site: fastcgi-mono-server4 on src/, behind nginx.
 if ! up 9000; then
   mkdir -p "$RUN/home"
-  HOME="$RUN/home" MONO_IOMAP=all setsid nohup fastcgi-mono-server4 /applications=/:"$ROOT/src" \
+  HOME="$RUN/home" MONO_IOMAP=all http_proxy=http://127.0.0.1:3128 setsid nohup fastcgi-mono-server4 /applications=/:"$ROOT/src" \
     /socket=tcp:127.0.0.1:9000 /logfile="$RUN/fastcgi.log" >"$RUN/fastcgi.out" 2>&1 </dev/null &
   wait_port 9000
 fi

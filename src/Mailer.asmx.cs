@@ -44,7 +44,6 @@ namespace CALLAVEL.TARGET.BS.WebService
                 mailServer.Host = SMTPServer;
                 mailServer.Port = SMTPPort;
                 mailServer.EnableSsl = SSLRequired;
-                mailServer.UseDefaultCredentials = true;
                 mailServer.Credentials = new System.Net.NetworkCredential(FromMail, Password);
 
                 mailServer.DeliveryMethod = SmtpDeliveryMethod.Network;
@@ -63,6 +62,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                     mailObject.To.Add(new System.Net.Mail.MailAddress(toAddress));
                     mailObject.Subject = Subject;
                     mailObject.IsBodyHtml = true;
+                    mailObject.Body = "";
                     mailObject.AlternateViews.Add(av);
 
                     mailServer.Send(mailObject);
@@ -102,7 +102,7 @@ namespace CALLAVEL.TARGET.BS.WebService
         [WebMethod(Description = "Send Mail Attachment")]
         public string SendEmailAttachment(string FromMail, string Password, string SMTPServer, int SMTPPort, string Subject, string MailBody, string[] toAddress, string[] CCAddress, bool SSLRequired, bool AttachmentAvailable, string ServiceAttachmentPath)
         {
-            Attachment attachment = new Attachment(ServiceAttachmentPath);
+            Attachment attachment = null;
             try
             {
                 SmtpClient mailServer = new SmtpClient();
@@ -119,6 +119,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
                 if (AttachmentAvailable && ServiceAttachmentPath.Length > 0)
                 {
+                    attachment = new Attachment(ServiceAttachmentPath);
                     av = AlternateView.CreateAlternateViewFromString(MailBody, null, "text/html");
 
                     mailObject.From = new System.Net.Mail.MailAddress(FromMail);
@@ -171,13 +172,13 @@ namespace CALLAVEL.TARGET.BS.WebService
                
                 mailServer.Send(mailObject);
                
-                attachment.Dispose();
+                if (attachment != null) attachment.Dispose();
 
                 return "Mail Sent Sucessfully";
             }
             catch(Exception ex)
             {
-                attachment.Dispose();
+                if (attachment != null) attachment.Dispose();
                 return ex.Message;
             }
         }

@@ -175,7 +175,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                 sb.Append("&text=DEAR%20CUSTOMER,%20INVOICE%20NO-%20DESK/" + ShipCode + "-" + shipperLinerName + "%20SENT%20TO%20YOUR%20MAIL%20ID." +"DUE%20AMOUNT%20RS. " + SMSText + "&priority=ndnd&stype=normal");
                 string adms = sb.ToString();
                 System.Net.WebRequest req = System.Net.WebRequest.Create(sb.ToString());
-                req.GetResponse();
+                req.GetResponse().Close();
                 return true; 
             }
             catch (Exception)
