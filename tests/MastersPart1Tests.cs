@@ -12,8 +12,7 @@ namespace BackEnd.Tests
     {
         static string U() => Guid.NewGuid().ToString("N")[..10];
 
-        static string Save(string method, params XElement[] rows) =>
-            Soap.Text("MasterService", method, ("xmlDoc", Soap.DataSet(rows)));
+        static string Save(string method, params XElement[] rows) => Soap.Save("MasterService", method, rows);
 
         // OpType and the audit columns, under the names the method reads.
         static (string, object)[] Audit(string op, string cb = "CreatedBy", string cd = "CreatedDate",

@@ -11,15 +11,9 @@ namespace BackEnd.Tests
     public class MastersPart2Tests
     {
         // ---------- helpers ----------
-        static string Save(string method, params XElement[] rows) =>
-            Soap.Text("MasterService", method, ("xmlDoc", Soap.DataSet(rows)));
+        static string Save(string method, params XElement[] rows) => Soap.Save("MasterService", method, rows);
 
-        static long NewId(string method, params XElement[] rows)
-        {
-            var a = Save(method, rows);
-            Assert.True(long.TryParse(a, out var id) && id > 0, method + " answered: " + a);
-            return id;
-        }
+        static long NewId(string method, params XElement[] rows) => Soap.NewId("MasterService", method, rows);
 
         static long Uniq() => Random.Shared.NextInt64(1_000_000_000L, 9_000_000_000L);
         static string Tag() => Guid.NewGuid().ToString("N")[..8];

@@ -21,7 +21,7 @@ namespace BackEnd.Tests
                 ("CreatedBy", user), ("CreatedDate", "2024-01-15"), ("ModifiedBy", user), ("ModifiedDate", "2024-02-01"),
                 ("Financialyear", "2024-2025"), ("OpType", op) }).ToArray());
 
-        static string Save(string method, params XElement[] rows) => Soap.Text(Svc, method, ("xmlDoc", Soap.DataSet(rows)));
+        static string Save(string method, params XElement[] rows) => Soap.Save(Svc, method, rows);
 
         static object Col(string table, string idCol, long id, string col) =>
             Db.Scalar($"select {col} from {table} where {idCol} = @id", ("id", id));

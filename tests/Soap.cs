@@ -47,6 +47,18 @@ namespace BackEnd.Tests
         public static string Text(string service, string method, params (string, object)[] args) =>
             Call(service, method, args).Element(Ns + method + "Result")?.Value;
 
+        // A save job: its DataSet's XML goes in as xmlDoc; the answer is its text.
+        public static string Save(string service, string method, params XElement[] rows) =>
+            Text(service, method, ("xmlDoc", DataSet(rows)));
+
+        // A save job whose answer must be a new id.
+        public static long NewId(string service, string method, params XElement[] rows)
+        {
+            var answer = Save(service, method, rows);
+            Xunit.Assert.True(long.TryParse(answer, out var id) && id > 0, method + " answered: " + answer);
+            return id;
+        }
+
         // A DataSet's XML as the clients send it: <NewDataSet><Table><Col>v</Col>…</Table>…</NewDataSet>.
         public static XElement DataSet(params XElement[] rows) => new XElement("NewDataSet", rows);
 

@@ -25,15 +25,9 @@ namespace BackEnd.Tests
             return Soap.Row(table, row.ToArray());
         }
 
-        static string Answer(string method, params XElement[] rows) =>
-            Soap.Text("TransactionService", method, ("xmlDoc", Soap.DataSet(rows)));
+        static string Answer(string method, params XElement[] rows) => Soap.Save("TransactionService", method, rows);
 
-        static long Save(string method, params XElement[] rows)
-        {
-            var answer = Answer(method, rows);
-            Assert.True(long.TryParse(answer, out var id) && id > 0, method + " answered: " + answer);
-            return id;
-        }
+        static long Save(string method, params XElement[] rows) => Soap.NewId("TransactionService", method, rows);
 
         static long Count(string table, string where, params (string, object)[] args) =>
             Convert.ToInt64(Db.Scalar($"select count(*) from {table} where {where}", args));

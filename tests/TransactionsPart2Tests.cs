@@ -22,7 +22,7 @@ namespace BackEnd.Tests
             return Soap.Row(table, d.Select(kv => (kv.Key, kv.Value)).ToArray());
         }
 
-        static string Save(string method, params XElement[] rows) => Soap.Text(Svc, method, ("xmlDoc", Soap.DataSet(rows)));
+        static string Save(string method, params XElement[] rows) => Soap.Save(Svc, method, rows);
 
         static long Id(string answer)
         {
