@@ -46,7 +46,7 @@ up 2525 || { PYTHONUNBUFFERED=1 setsid nohup /usr/bin/python3 -m aiosmtpd -n -l 
 # The web site: fastcgi-mono-server4 on src/, behind nginx.
 if ! up 9000; then
   mkdir -p "$RUN/home"
-  HOME="$RUN/home" MONO_IOMAP=all http_proxy=http://127.0.0.1:3128 setsid nohup fastcgi-mono-server4 /applications=/:"$ROOT/src" \
+  HOME="$RUN/home" http_proxy=http://127.0.0.1:3128 setsid nohup fastcgi-mono-server4 /applications=/:"$ROOT/src" \
     /socket=tcp:127.0.0.1:9000 /logfile="$RUN/fastcgi.log" >"$RUN/fastcgi.out" 2>&1 </dev/null &
   wait_port 9000
 fi

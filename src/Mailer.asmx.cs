@@ -141,6 +141,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
                     mailObject.Subject = Subject;
                     mailObject.IsBodyHtml = true;
+                    mailObject.Body = "";
                     mailObject.Attachments.Add(attachment);
                     mailObject.AlternateViews.Add(av);
                     

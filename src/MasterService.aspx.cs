@@ -354,6 +354,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                     }
                     Mailmessage.Subject = Subject;
                     Mailmessage.IsBodyHtml = true;
+                    Mailmessage.Body = "";
                     Mailmessage.Attachments.Add(myAttachment);
                     Mailmessage.AlternateViews.Add(htmlView);
                 }

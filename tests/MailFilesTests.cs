@@ -131,12 +131,14 @@ namespace BackEnd.Tests
                 Assert.Contains("To: t1@example.com, t2@example.com", msg);
                 Assert.Contains("Cc: c1@example.com", msg);
                 Assert.Contains("attachment; filename=" + Path.GetFileName(file), msg);
+                // The HTML body is a text/html part of its own after a boundary, not the MIME preamble.
+                Assert.Matches(new Regex(@"\n--[^\n]+\ncontent-type: text/html[^\n]*\n(?:[^\n]+\n)*\n<p>See attached</p>", RegexOptions.IgnoreCase), msg);
                 Assert.Contains(Convert.ToBase64String(File.ReadAllBytes(file)), msg);
             }
             finally { File.Delete(file); }
         }
 
-        // Without an attachment the mail goes out plain (Mailer used to open the attachment path first and fail);
+        // Without an attachment the mail goes out plain;
         // a missing attachment file or an SMTP server that can't be reached is answered with the exception's message.
         [Theory]
         [InlineData("Mailer")]
@@ -284,7 +286,7 @@ namespace BackEnd.Tests
             {
                 Assert.Equal("File Uploaded Successfully", Transfer(fname, ".txt", "NEW", "local name.txt", System.Text.Encoding.ASCII.GetBytes("first " + fname)));
                 Assert.Equal("first " + fname, File.ReadAllText(saved));
-                Assert.Equal("File Reloaded Successfully", Transfer(fname, ".txt", "EDIT", "other.txt", System.Text.Encoding.ASCII.GetBytes("second " + fname)));
+                Assert.Equal("File Reloaded Successfully", Transfer(fname, ".txt", "EDIT", "OTHER.TXT", System.Text.Encoding.ASCII.GetBytes("second " + fname)));
                 var resp = Http.GetAsync(Soap.BaseUrl + "FileUpload/Download.aspx?FNAME=" + fname + "&FTYPE=.txt").Result;
                 Assert.Equal("attachment; filename=" + fname + ".txt", string.Join(";", resp.Content.Headers.GetValues("Content-Disposition")));
                 Assert.Equal("second " + fname, resp.Content.ReadAsStringAsync().Result);
@@ -301,8 +303,8 @@ namespace BackEnd.Tests
             {
                 Assert.Equal("Invalid File Format", Transfer(fname, ".pdf", "NEW", "wrong.txt", new byte[] { 1 }));
                 Assert.False(File.Exists(saved));
-                Assert.Equal("File Uploaded Successfully", Transfer(fname, ".pdf", "NEW", "right.pdf", new byte[] { 1 }));
-                Assert.Equal("File Name Already Exist", Transfer(fname, ".pdf", "NEW", "again.pdf", new byte[] { 2 }));
+                Assert.Equal("File Uploaded Successfully", Transfer(fname, ".pdf", "NEW", "SCAN0001.PDF", new byte[] { 1 }));
+                Assert.Equal("File Name Already Exist", Transfer(fname, ".pdf", "NEW", "AGAIN.PDF", new byte[] { 2 }));
                 Assert.Equal(new byte[] { 1 }, File.ReadAllBytes(saved));
             }
             finally { File.Delete(saved); }

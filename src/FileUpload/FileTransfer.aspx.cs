@@ -44,7 +44,7 @@ namespace CALLAVEL.TARGET.BS.WebService.FileUpload
 
                 if (!string.IsNullOrEmpty(strext) & (!string.IsNullOrEmpty(SimulateVal.String(lblfilename.Text))))
                 {
-                    strfilepath = strpath + Path.GetFileName(SimulateVal.String(lblfilename.Text)) + strext;
+                    strfilepath = strpath + Path.GetFileName(SimulateVal.String(lblfilename.Text)) + SimulateVal.String(lbltype.Text);
                     objfile = new FileInfo(strfilepath);
                     if (objfile.Exists & (SimulateVal.String(lbloptype.Text) == "NEW"))
                     {
