@@ -169,7 +169,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException sqlexp)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return sqlexp.Message;
             }
             finally
@@ -266,7 +266,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException sqlexp)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return sqlexp.Message;
             }
             finally
@@ -353,7 +353,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException sqlexp)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return sqlexp.Message;
             }
             finally
@@ -460,7 +460,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException sqlexp)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return sqlexp.Message;
             }
             finally

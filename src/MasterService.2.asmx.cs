@@ -106,7 +106,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException sqlEx)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return sqlEx.Message;
             }
             finally
@@ -211,7 +211,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException sqlEx)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return sqlEx.Message;
             }
             finally
@@ -315,7 +315,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException sqlEx)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return sqlEx.Message;
             }
             finally
@@ -390,7 +390,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException sqlEx)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return sqlEx.Message;
             }
             finally
@@ -464,7 +464,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException sqlEx)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return sqlEx.Message;
             }
             finally

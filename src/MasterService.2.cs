@@ -113,7 +113,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException eDocType)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return eDocType.Message;
             }
             finally
@@ -190,7 +190,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException eDocType)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return eDocType.Message;
             }
             finally
@@ -321,7 +321,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException eDocType)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return eDocType.Message;
             }
             finally
@@ -406,7 +406,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException eDocType)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return eDocType.Message;
             }
             finally

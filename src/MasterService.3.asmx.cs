@@ -35,7 +35,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
             }
             finally
             {
@@ -271,7 +271,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally
@@ -372,7 +372,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally
@@ -520,7 +520,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally

@@ -79,7 +79,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             catch (SqlException sqlException)
             {
                 // To rollback the transaction
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return sqlException.Message;
             }
             finally
@@ -159,7 +159,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             catch (SqlException sqlException)
             {
                 // To rollback the transaction
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return sqlException.Message;
             }
             finally
@@ -238,7 +238,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             catch (SqlException sqlException)
             {
                 // To rollback the transaction
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return sqlException.Message;
             }
             finally
@@ -321,7 +321,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             catch (SqlException sqlException)
             {
                 // To rollback the transaction
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 if (sqlException.Number == 547)
                 {
                     return "547";
@@ -444,7 +444,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             catch (SqlException sqlException)
             {
                 // To rollback the transaction
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return sqlException.Message;
             }
             finally
@@ -566,7 +566,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             catch (SqlException sqlException)
             {
                 // To rollback the transaction
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return sqlException.Message;
             }
             finally

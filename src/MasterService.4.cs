@@ -63,7 +63,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally
@@ -158,7 +158,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally
@@ -234,7 +234,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally
@@ -314,7 +314,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally
@@ -408,7 +408,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally
@@ -530,7 +530,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally
@@ -605,7 +605,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally

@@ -85,7 +85,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally
@@ -161,7 +161,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally
@@ -233,7 +233,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally
@@ -304,7 +304,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally
@@ -374,7 +374,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 throw new Exception("ComplaintMaillogSave failed", ex);
             }
             finally
@@ -439,7 +439,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally
@@ -514,7 +514,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally
@@ -611,7 +611,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally

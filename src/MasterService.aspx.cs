@@ -694,7 +694,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
             catch (SqlException mEx)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return (mEx.Message);
             }
             finally

@@ -103,7 +103,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException sqlError)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return sqlError.Message;
             }
             finally
@@ -229,7 +229,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException sqlError)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
 
                 return sqlError.Message;
             }
@@ -370,7 +370,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException sqlError)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
 
                 return sqlError.Message;
             }

@@ -130,7 +130,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally
@@ -222,7 +222,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally
@@ -326,7 +326,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally
@@ -431,7 +431,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally
@@ -523,7 +523,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally
@@ -592,7 +592,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally
@@ -649,7 +649,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally
@@ -706,7 +706,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally
@@ -793,7 +793,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally

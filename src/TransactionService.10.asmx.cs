@@ -275,7 +275,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (NullReferenceException NRefEx)
             {
-                this.sqlTran.Rollback();
+                if (this.sqlTran != null) this.sqlTran.Rollback();
                 return NRefEx.Message;
             }
             finally

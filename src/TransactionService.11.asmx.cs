@@ -137,7 +137,7 @@ namespace CALLAVEL.TARGET.BS.WebService
       }
       catch (NullReferenceException e)
       {
-        sqlTran.Rollback();
+        if (sqlTran != null) sqlTran.Rollback();
         return e.Message;
       }
       finally
@@ -271,7 +271,7 @@ namespace CALLAVEL.TARGET.BS.WebService
       }
       catch (NullReferenceException e)
       {
-        sqlTran.Rollback();
+        if (sqlTran != null) sqlTran.Rollback();
         return e.Message;
       }
       finally

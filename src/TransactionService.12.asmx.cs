@@ -154,7 +154,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException sqlExp)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return sqlExp.Message;
             }
             finally
@@ -260,7 +260,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException sqlExp)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return sqlExp.Message;
             }
             finally

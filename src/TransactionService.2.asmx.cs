@@ -161,7 +161,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally
@@ -288,7 +288,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally

@@ -81,7 +81,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException err)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return err.Message;
             }
             finally
@@ -152,7 +152,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException err)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return err.Message;
             }
             finally
@@ -252,7 +252,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException err)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return err.Message;
             }
             finally
@@ -350,7 +350,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException err)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return err.Message;
             }
             finally

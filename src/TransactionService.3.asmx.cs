@@ -150,7 +150,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException SqlEx)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return SqlEx.Message;
             }
             finally
@@ -261,7 +261,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException SqlEx)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return SqlEx.Message;
             }
             finally
@@ -374,7 +374,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException SqlEx)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return SqlEx.Message;
             }
             finally

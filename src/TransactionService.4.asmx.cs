@@ -114,7 +114,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally
@@ -295,7 +295,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally

@@ -114,7 +114,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException SqlEx)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return SqlEx.Message;
             }
             finally
@@ -224,7 +224,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException SqlEx)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return SqlEx.Message;
             }
             finally
@@ -335,7 +335,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException SqlEx)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return SqlEx.Message;
             }
             finally
@@ -447,7 +447,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException SqlEx)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return SqlEx.Message;
             }
             finally

@@ -110,7 +110,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException e)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 string err = e.Message;
                 return err;
             }
@@ -151,7 +151,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (NullReferenceException NER)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 string ExceptionMessage = NER.Message;
                 return ExceptionMessage;
             }
@@ -191,7 +191,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (NullReferenceException NER)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 string ExceptionMessage = NER.Message;
                 return ExceptionMessage;
             }
@@ -358,7 +358,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException e)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 string err = e.Message;
                 return err;
             }

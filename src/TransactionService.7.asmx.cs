@@ -126,7 +126,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException exp)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return exp.Message;
             }
             finally
@@ -293,7 +293,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException exp)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return exp.Message;
             }
             finally

@@ -154,7 +154,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException SqlMSG)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return SqlMSG.Message;
             }
             finally
@@ -253,7 +253,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException SqlMSG)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return SqlMSG.Message;
             }
             finally
@@ -328,7 +328,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
             catch (SqlException SqlMSG)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 throw;
             }
             finally
@@ -433,7 +433,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException SqlMSG)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return SqlMSG.Message;
             }
             finally

@@ -135,7 +135,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally
@@ -218,7 +218,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally
@@ -331,7 +331,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException ex)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return ex.Message;
             }
             finally

@@ -242,7 +242,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                         }
                         catch (NullReferenceException nullexception)
                         {
-                            sqlTran.Rollback();
+                            if (sqlTran != null) sqlTran.Rollback();
                             return nullexception.Message;
                         }
                     }
@@ -260,7 +260,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException sqlexp)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return sqlexp.Message;
             }
             finally

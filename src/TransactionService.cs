@@ -132,7 +132,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException sqlEx)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return sqlEx.Message;
             }
             finally
@@ -233,7 +233,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException sqlEx)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return sqlEx.Message;
             }
             finally

@@ -784,7 +784,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException Sqlexp)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return Sqlexp.Message;
             }
             finally
@@ -1014,7 +1014,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException Sqlexp)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return Sqlexp.Message;
             }
             finally
@@ -1135,7 +1135,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException Sqlexp)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return Sqlexp.Message;
             }
             finally
@@ -1212,7 +1212,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException Sqlexp)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return Sqlexp.Message;
 
             }
@@ -1309,7 +1309,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException Sqlexp)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return Sqlexp.Message;
 
             }
@@ -1402,7 +1402,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
             catch (SqlException Sqlexp)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return Sqlexp.Message;
 
             }
@@ -1481,7 +1481,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException Sqlexp)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return Sqlexp.Message;
             }
             finally
@@ -1584,7 +1584,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (SqlException Sqlexp)
             {
-                sqlTran.Rollback();
+                if (sqlTran != null) sqlTran.Rollback();
                 return Sqlexp.Message;
             }
             finally
