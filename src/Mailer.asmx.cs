@@ -52,7 +52,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
                 if (ImageAvailable && ServiceImagePath.Length > 0)
                 {
-                    Img = new LinkedResource(ServiceImagePath);
+                    Img = new LinkedResource(System.Web.Hosting.HostingEnvironment.MapPath(TBS.Common.EmailFolder.ServerTransientStorage) + System.IO.Path.GetFileName(ServiceImagePath));
                     AlternateView av = AlternateView.CreateAlternateViewFromString(MailBody, null, "text/html");
 
                     Img.ContentId = "companylogo";
@@ -94,6 +94,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch(Exception ex)
             {
+                if (Img != null) Img.Dispose();
                 return ex.Message;
             }
 
@@ -119,7 +120,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
                 if (AttachmentAvailable && ServiceAttachmentPath.Length > 0)
                 {
-                    attachment = new Attachment(ServiceAttachmentPath);
+                    attachment = new Attachment(System.Web.Hosting.HostingEnvironment.MapPath(TBS.Common.EmailFolder.ServerTransientStorage) + System.IO.Path.GetFileName(ServiceAttachmentPath));
                     av = AlternateView.CreateAlternateViewFromString(MailBody, null, "text/html");
 
                     mailObject.From = new System.Net.Mail.MailAddress(FromMail);

@@ -356,7 +356,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                         SqlParam = SqlCmd.Parameters.Add("@BranchId", Convert.ToInt64(drRow["BranchId"]));
                         SqlCmd.ExecuteNonQuery();
                     }
-                    catch
+                    catch (NullReferenceException)
                     {
 
                     }

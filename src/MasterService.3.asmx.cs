@@ -27,7 +27,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                 SqlComm.Connection = SqlCon;
                 SqlComm.CommandText = "Usp_Return_Parameters";
                 SqlComm.CommandType = CommandType.StoredProcedure;
-                Sparam = SqlComm.Parameters.AddWithValue("@Company_ID", System.Convert.ToInt16(Company_ID));
+                Sparam = SqlComm.Parameters.AddWithValue("@Company_ID", System.Convert.ToInt64(Company_ID));
                 SqlDataAdap.SelectCommand = SqlComm;
                 SqlDataAdap.Fill(ds);
                 xmlDoc = new XmlDocument();
@@ -91,14 +91,19 @@ namespace CALLAVEL.TARGET.BS.WebService
                 SqlComm.CommandText = "aUserPasswordUpdate";
                 SqlComm.CommandType = CommandType.StoredProcedure;
                 SqlComm.Transaction = sqlTran;
-                Sparam = SqlComm.Parameters.Add("@UserId", System.Convert.ToInt16(lngUserId));
+                Sparam = SqlComm.Parameters.Add("@UserId", System.Convert.ToInt64(lngUserId));
                 Sparam = SqlComm.Parameters.Add("@UPassword", StrPassword.ToString());
                 SqlComm.ExecuteNonQuery();
                 SqlComm = null;
                 Sparam = null;                
             }
-            catch (System.Exception )
+            catch (System.Exception ex)
             {
+                return ex.Message;
+            }
+            finally
+            {
+                this.DisposeConnect();
             }
             return null;
         }

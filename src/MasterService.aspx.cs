@@ -115,7 +115,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                 Cmd.CommandText = Query;
                 Cmd.CommandType = CommandType.Text;
                 Cmd.Connection = SqlCon;
-                strout = Cmd.ExecuteScalar().ToString();
+                strout = Convert.ToString(Cmd.ExecuteScalar());
             }
             catch (Exception ex)
             { DisposeConnect(); return ex.Message; }
@@ -174,7 +174,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             catch (Exception ex)
             { DisposeConnect(); Parameters = null; return "Error: " + ex.Message; }
             DisposeConnect();
-            string strout = Parameters[0].Value.ToString(); Parameters = null;
+            string strout = Parameters != null && Parameters.Length > 0 ? Convert.ToString(Parameters[0].Value) : ""; Parameters = null;
             return strout;
 
         }
@@ -266,7 +266,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                     Directory.CreateDirectory(HostingEnvironment.MapPath(TBS.Common.EmailFolder.ServerTransientStorage));
                 }
 
-                FileStream fs = new FileStream(HostingEnvironment.MapPath(TBS.Common.EmailFolder.ServerTransientStorage) + fileName, FileMode.Create);
+                FileStream fs = new FileStream(HostingEnvironment.MapPath(TBS.Common.EmailFolder.ServerTransientStorage) + Path.GetFileName(fileName), FileMode.Create);
 
                 ms.WriteTo(fs);
                 ms.Close();
@@ -275,7 +275,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
 
 
-                return HostingEnvironment.MapPath(TBS.Common.EmailFolder.ServerTransientStorage) + fileName;
+                return HostingEnvironment.MapPath(TBS.Common.EmailFolder.ServerTransientStorage) + Path.GetFileName(fileName);
             }
             catch (Exception ex)
             {
@@ -304,6 +304,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                 {
                     if (File.Exists(filePath))
                     {
+                        if (!Path.GetFullPath(filePath).StartsWith(HostingEnvironment.MapPath(TBS.Common.EmailFolder.ServerTransientStorage), StringComparison.Ordinal)) return false;
                         // delete
                         File.Delete(filePath);
                     }
@@ -335,7 +336,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                 MailMessage Mailmessage = new MailMessage();
                 if (AttachmentAvailable && ServiceAttachmentPath.Length > 0)
                 {
-                    myAttachment = new Attachment(ServiceAttachmentPath);
+                    myAttachment = new Attachment(HostingEnvironment.MapPath(TBS.Common.EmailFolder.ServerTransientStorage) + Path.GetFileName(ServiceAttachmentPath));
                     AlternateView htmlView = AlternateView.CreateAlternateViewFromString(MailBody, null, "text/html");
                     Mailmessage.From = new MailAddress(FromMail);
                     for (int i = 0; i < toAddress.Length; i++)
@@ -476,9 +477,11 @@ namespace CALLAVEL.TARGET.BS.WebService
             {
                 MakeConnect();
                 DS = modCommon.cnvtToDs(xmlDOC);
+                sqlTran = SqlCon.BeginTransaction();
                 SqlCommand cmd = new SqlCommand();
                 SqlParameter param1 = new SqlParameter();
                 cmd.Connection = SqlCon;
+                cmd.Transaction = sqlTran;
                 cmd.CommandText = "sDeleteUserRights";
                 cmd.CommandType = CommandType.StoredProcedure;
                 DataRow drow1 = DS.Tables[0].Rows[0];
@@ -491,6 +494,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                     cmd = new SqlCommand();
                     param1 = new SqlParameter();
                     cmd.Connection = SqlCon;
+                    cmd.Transaction = sqlTran;
                     cmd.CommandText = "sSaveUserRights";
                     cmd.CommandType = CommandType.StoredProcedure;
                     DataRow drow = dt.Rows[i];
@@ -511,10 +515,13 @@ namespace CALLAVEL.TARGET.BS.WebService
                     cmd.Parameters.Add("@ModifyId", Convert.ToInt64(drow["ModifyId"]));
                     cmd.ExecuteNonQuery();
                 }
+                sqlTran.Commit();
                 DisposeConnect();
             }
             catch (Exception ex)
             {
+                if (sqlTran != null) sqlTran.Rollback();
+                DisposeConnect();
                 return ex.Message;
             }
             return null;

@@ -140,6 +140,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (Exception)
             {
+                DisposeConnect();
                 return null;
             }
 

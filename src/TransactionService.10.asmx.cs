@@ -253,7 +253,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                         }
                     }
                 }
-                catch (Exception Ex)
+                catch (NullReferenceException Ex)
                 {
 
                 }

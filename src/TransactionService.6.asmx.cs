@@ -111,6 +111,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             catch (SqlException e)
             {
                 if (sqlTran != null) sqlTran.Rollback();
+                DisposeConnect();
                 string err = e.Message;
                 return err;
             }
@@ -149,9 +150,10 @@ namespace CALLAVEL.TARGET.BS.WebService
 
                 }
             }
-            catch (NullReferenceException NER)
+            catch (Exception NER)
             {
                 if (sqlTran != null) sqlTran.Rollback();
+                DisposeConnect();
                 string ExceptionMessage = NER.Message;
                 return ExceptionMessage;
             }

@@ -103,8 +103,8 @@ namespace CALLAVEL.TARGET.BS.WebService
                         }
                         sParam = scmCmd.Parameters.Add("@OpType", Row[DebitNoteConstant.Optype].ToString());
                     }
-                    catch (Exception)
-                    { }
+                    catch (Exception ex)
+                    { sqlTran.Rollback(); return ex.Message; }
 
                     sParam = scmCmd.Parameters.Add("@DebitNoteId", Convert.ToInt64(Row[DebitNoteConstant.DebitNoteId]));
                     sParam.Direction = ParameterDirection.InputOutput;
@@ -204,8 +204,8 @@ namespace CALLAVEL.TARGET.BS.WebService
                         }
                         sParam = scmCmd.Parameters.Add("@OpType", Row[CreditNoteConstant_New.Optype].ToString());
                     }
-                    catch (Exception)
-                    { }
+                    catch (Exception ex)
+                    { sqlTran.Rollback(); return ex.Message; }
 
                     sParam = scmCmd.Parameters.Add("@CreditNoteId", Convert.ToInt64(Row[CreditNoteConstant_New.CreditNoteId]));
                     sParam.Direction = ParameterDirection.InputOutput;

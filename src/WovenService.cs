@@ -68,6 +68,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                 }
                 MakeConnect();
                 if (strDBConnect.ToLower() == SqlCon.DataSource.ToLower()) { strMACAddress = "sys"; }
+                DisposeConnect();
                 return strMACAddress;
             }
             catch (Exception exp)
@@ -145,7 +146,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                 return "Error: " + ex.Message;
             }
             DisposeConnect();
-            string RetValue = Parameters[0].Value.ToString(); Parameters = null;
+            string RetValue = Parameters != null && Parameters.Length > 0 ? Convert.ToString(Parameters[0].Value) : ""; Parameters = null;
             return RetValue;
         }
         [WebMethod]
@@ -227,7 +228,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                 SqlCmd.CommandType = CommandType.Text;
 
                 SqlCmd.Connection = SqlCon;
-                RetValue = SqlCmd.ExecuteScalar().ToString();
+                RetValue = Convert.ToString(SqlCmd.ExecuteScalar());
             }
             catch (Exception ex)
             {
@@ -517,6 +518,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             MakeConnect();
             SqlDataAdap = new SqlDataAdapter(StrQry, SqlCon);
             SqlDataAdap.Fill(DS);
+            DisposeConnect();
             if (DS.Tables[0].Rows.Count != 0)
             {
                 return true;
@@ -664,6 +666,10 @@ namespace CALLAVEL.TARGET.BS.WebService
             {
                 throw exp;
             }
+            finally
+            {
+                DisposeConnect();
+            }
             return Xdoc;
         }
 
@@ -675,6 +681,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             {
                 MakeConnect();
                 ds = modCommon.cnvtToDs(xmlDOC);
+                sqlTran = SqlCon.BeginTransaction();
 
                 SqlCommand command = new SqlCommand();
                 SqlParameter param = new SqlParameter();
@@ -682,6 +689,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                 //Delete Procedure
 
                 command.Connection = SqlCon;
+                command.Transaction = sqlTran;
                 command.CommandText = "sDeleteUserRights";
                 command.CommandType = CommandType.StoredProcedure;
 
@@ -698,6 +706,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                     command = new SqlCommand();
                     param = new SqlParameter();
                     command.Connection = SqlCon;
+                    command.Transaction = sqlTran;
                     command.CommandText = "sSaveUserRights";
                     command.CommandType = CommandType.StoredProcedure;
                     DataRow row1 = Dt.Rows[i];
@@ -721,10 +730,13 @@ namespace CALLAVEL.TARGET.BS.WebService
                     command.ExecuteNonQuery();
                 }
 
+                sqlTran.Commit();
                 DisposeConnect();
             }
             catch (Exception exp)
             {
+                if (sqlTran != null) sqlTran.Rollback();
+                DisposeConnect();
                 return exp.Message.ToString();
             }
             return null;
@@ -812,7 +824,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                 command.Connection = SqlCon;
                 command.CommandText = "Usp_Return_Parameters";
                 command.CommandType = CommandType.StoredProcedure;
-                Param = command.Parameters.AddWithValue("@Company_ID", Convert.ToInt16(Company_ID));
+                Param = command.Parameters.AddWithValue("@Company_ID", Convert.ToInt64(Company_ID));
                 adapter.SelectCommand = command;
                 adapter.Fill(DataSet);
                 Xdoc = new XmlDocument();
@@ -893,9 +905,9 @@ namespace CALLAVEL.TARGET.BS.WebService
             {
                 MemoryStream bStrm = new MemoryStream(f);
                 string filePath = System.Configuration.ConfigurationManager.AppSettings["ComplaintMailogFolder"];
-                filePath = Path.Combine(filePath, uploadfolder);
+                filePath = Path.Combine(filePath, Path.GetFileName(uploadfolder));
                 if (!Directory.Exists(filePath)) Directory.CreateDirectory(filePath);
-                string path = Path.Combine(filePath, fileName);
+                string path = Path.Combine(filePath, Path.GetFileName(fileName));
                 using (FileStream fs = new FileStream(path, FileMode.Create)) { bStrm.WriteTo(fs); }
                 bStrm.Close();
                 return path;
@@ -925,7 +937,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                 SqlCmd.CommandType = CommandType.StoredProcedure;
                 SqlCmd.Transaction = sqlTran;
 
-                Param = SqlCmd.Parameters.Add("@UserId", Convert.ToInt16(lngUserId));
+                Param = SqlCmd.Parameters.Add("@UserId", Convert.ToInt64(lngUserId));
                 Param = SqlCmd.Parameters.Add("@UPassword", StrPassword.ToString());
                 SqlCmd.ExecuteNonQuery();
                 SqlCmd = null;
@@ -933,7 +945,11 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (Exception exp)
             {
-
+                return exp.Message;
+            }
+            finally
+            {
+                DisposeConnect();
             }
             return null;
         }

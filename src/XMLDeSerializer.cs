@@ -40,6 +40,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                         for (i = 0; i < node.ChildNodes.Count; i++)
                         {
                             cnode = node.ChildNodes[Convert.ToInt32(i)];
+                            if (!tbl.Columns.Contains(cnode.Name)) tbl.Columns.Add(cnode.Name);
                             drow[cnode.Name] = node.ChildNodes[Convert.ToInt32(i)].InnerText.ToString();
                         }
                         tbl.Rows.Add(drow);

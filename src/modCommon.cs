@@ -61,6 +61,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                         for (C = 0; C < xnode.ChildNodes.Count; C++)
                         {
                             xn = xnode.ChildNodes[Convert.ToInt32(C)];
+                            if (!Tb.Columns.Contains(xn.Name)) Tb.Columns.Add(xn.Name);
                             rw[xn.Name] = xnode.ChildNodes[C].InnerText.ToString();
                         }
                         Tb.Rows.Add(rw);

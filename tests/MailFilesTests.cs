@@ -66,6 +66,10 @@ namespace BackEnd.Tests
             return path;
         }
 
+        // A file as the clients hand it to the mail jobs: uploaded through MasterService.UploadFile, which answers its path.
+        static string Upload(string ext, byte[] content) =>
+            Soap.Text("MasterService", "UploadFile", ("f", content), ("fileName", "mf-" + Uid() + ext));
+
         static string SendEmail(string subject, bool image, string imagePath) =>
             Soap.Text("Mailer", "SendEmail", Smtp(subject).Concat(new (string, object)[] {
                 ("MailBody", "<p>Hello <img src='cid:companylogo'/></p>"), ("toAddress", "to@example.com"), ("SSLRequired", false),
@@ -102,10 +106,11 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void Mailer_SendEmail_with_image_sends_the_linked_image()
+        public void Mailer_SendEmail_with_image_sends_the_linked_image_from_the_email_folder_only()
         {
             var subject = "image-" + Uid();
-            var img = TempFile(".png", new byte[] { 137, 80, 78, 71, 1, 2, 3, 4, 5 });
+            var img = Upload(".png", new byte[] { 137, 80, 78, 71, 1, 2, 3, 4, 5 });
+            var outside = TempFile(".png", new byte[] { 137, 80, 78, 71, 9 });
             try
             {
                 Assert.Equal("Mail Sent Sucessfully", SendEmail(subject, true, img));
@@ -113,8 +118,10 @@ namespace BackEnd.Tests
                 Assert.Contains("To: to@example.com", msg);
                 Assert.Contains("<companylogo>", msg);
                 Assert.Contains(Convert.ToBase64String(File.ReadAllBytes(img)), msg);
+                // A server file outside the email folder is not mailed.
+                Assert.NotEqual("Mail Sent Sucessfully", SendEmail("outside-" + Uid(), true, outside));
             }
-            finally { File.Delete(img); }
+            finally { File.Delete(img); File.Delete(outside); }
         }
 
         [Theory]
@@ -123,7 +130,7 @@ namespace BackEnd.Tests
         public void SendEmailAttachment_sends_the_file_to_every_recipient_and_copy(string service)
         {
             var subject = "attach-" + service + "-" + Uid();
-            var file = TempFile(".txt", System.Text.Encoding.ASCII.GetBytes("attached " + subject));
+            var file = Upload(".txt", System.Text.Encoding.ASCII.GetBytes("attached " + subject));
             try
             {
                 Assert.Equal("Mail Sent Sucessfully", SendAttachment(service, subject, true, file));
@@ -139,7 +146,7 @@ namespace BackEnd.Tests
         }
 
         // Without an attachment the mail goes out plain;
-        // a missing attachment file or an SMTP server that can't be reached is answered with the exception's message.
+        // a missing attachment file, a server file outside the email folder or an SMTP server that can't be reached is answered with the exception's message.
         [Theory]
         [InlineData("Mailer")]
         [InlineData("MasterService")]
@@ -154,6 +161,9 @@ namespace BackEnd.Tests
             var missing = SendAttachment(service, "missing-" + Uid(), true, "/nonexistent/" + Uid() + ".txt");
             Assert.NotEqual("Mail Sent Sucessfully", missing);
             Assert.False(string.IsNullOrEmpty(missing));
+            var outside = TempFile(".txt", System.Text.Encoding.ASCII.GetBytes("outside"));
+            try { Assert.NotEqual("Mail Sent Sucessfully", SendAttachment(service, "outside-" + Uid(), true, outside)); }
+            finally { File.Delete(outside); }
             var refused = SendAttachment(service, "refused-" + Uid(), false, "", 1);
             Assert.NotEqual("Mail Sent Sucessfully", refused);
             Assert.False(string.IsNullOrEmpty(refused));
@@ -212,6 +222,19 @@ namespace BackEnd.Tests
             Assert.Equal(content, File.ReadAllBytes(path));
             Assert.Equal("true", Soap.Text("MasterService", "DeleteFile", ("filePath", path)));
             Assert.False(File.Exists(path));
+
+            // A name with a folder part is stored in the email folder under its own name.
+            path = Soap.Text("MasterService", "UploadFile", ("f", content), ("fileName", "scans/" + name));
+            Assert.Equal(Path.Combine(Site, "EmailFolder", name), path);
+            File.Delete(path);
+            // A file outside the email folder is not deleted.
+            var outside = TempFile(".txt", content);
+            try
+            {
+                Assert.Equal("false", Soap.Text("MasterService", "DeleteFile", ("filePath", outside)));
+                Assert.True(File.Exists(outside));
+            }
+            finally { File.Delete(outside); }
         }
 
         [Fact]
@@ -235,6 +258,9 @@ namespace BackEnd.Tests
             {
                 Assert.Equal(Path.Combine(folder, sub, "mail.eml"), path);
                 Assert.Equal(content, File.ReadAllBytes(path));
+                // A name with a folder part is stored in the sub-folder under its own name.
+                Assert.Equal(Path.Combine(folder, sub, "other.eml"),
+                    Soap.Text("WovenService", "UploadFile", ("f", content), ("fileName", "scans/other.eml"), ("uploadfolder", sub)));
             }
             finally { Directory.Delete(Path.Combine(folder, sub), true); }
         }
@@ -306,8 +332,13 @@ namespace BackEnd.Tests
                 Assert.Equal("File Uploaded Successfully", Transfer(fname, ".pdf", "NEW", "SCAN0001.PDF", new byte[] { 1 }));
                 Assert.Equal("File Name Already Exist", Transfer(fname, ".pdf", "NEW", "AGAIN.PDF", new byte[] { 2 }));
                 Assert.Equal(new byte[] { 1 }, File.ReadAllBytes(saved));
+                // A type the web server would run is not stored in its Files folder.
+                Assert.Equal("Invalid File Format", Transfer(fname, ".aspx", "NEW", "page.aspx", new byte[] { 1 }));
+                Assert.False(File.Exists(Path.ChangeExtension(saved, ".aspx")));
             }
             finally { File.Delete(saved); }
+            // The page shows the type it was given as text.
+            Assert.Contains("File Attachment(*Word &amp; PDF)", Http.GetStringAsync(Soap.BaseUrl + "FileUpload/FileTransfer.aspx?FNAME=a&FTYPE=Word%20%26%20PDF").Result);
             var missing = Http.GetStringAsync(Soap.BaseUrl + "FileUpload/Download.aspx?FNAME=" + fname + "&FTYPE=.pdf").Result;
             Assert.Contains("alert('This file does not exist')", missing);
         }

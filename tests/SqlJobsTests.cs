@@ -79,6 +79,7 @@ namespace BackEnd.Tests
         {
             Table();
             Assert.Equal("42", Soap.Text(service, "ExecuteScalar", ("Query", $"SELECT count(*) + 41 FROM {T}")));
+            Assert.Equal("", Soap.Text(service, "ExecuteScalar", ("Query", $"SELECT name FROM {T} WHERE id = 2")));
         }
 
         [Theory, InlineData(M), InlineData(W)]
@@ -142,6 +143,15 @@ namespace BackEnd.Tests
         {
             Make($"CREATE FUNCTION {F}(INOUT p_value bigint DEFAULT NULL) LANGUAGE plpgsql AS $$ BEGIN p_value := p_value * 2; END $$");
             Assert.Equal("42", Soap.Text(service, "ExecuteProcedure", ("ProcedureName", F), Param("@p_value", 21L, "InputOutput")));
+        }
+
+        [Theory, InlineData(M), InlineData(W)]
+        public void ExecuteProcedure_without_parameters_runs_the_procedure(string service)
+        {
+            Table();
+            Make($"CREATE FUNCTION {F}() RETURNS void LANGUAGE sql AS $$ INSERT INTO {T} (id) VALUES (5) $$");
+            Assert.Equal("", Soap.Text(service, "ExecuteProcedure", ("ProcedureName", F)));
+            Assert.Equal(1L, Db.Scalar($"SELECT count(*) FROM {T} WHERE id = 5"));
         }
 
         [Theory, InlineData(M, "FillDatasetFromProcedure"), InlineData(W, "FillDatasetFromProcedure"), InlineData(W, "ReturnDatasetFromProcedure")]

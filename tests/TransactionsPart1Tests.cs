@@ -105,9 +105,11 @@ namespace BackEnd.Tests
                 ("OpType", op), ("DebitNoteId", id), ("Remarks", tag), ("DebitNoteAmt", 12.5)) },
                 "tbl_debitnote", "debitnoteid", "remarks", (id, t) => Rows(1, "tbl_debitnote", "debitnoteid", id, "debitnoteamt::text", "12.5"), null, 0);
 
+        const string CreditNote = "CreditNote_No CreditNote_Date CompanyId BranchId LedgerId BookingId PurchaseBillId BaseFare CusCommAmt AgentDisc CancellationAmt AgentCancellationAmt AmtCollFrmCus CreditNoteAmt FiscalYear Remarks CreatedBy CreatedDate ModifyBy ModifyDate OpType CreditNoteId";
+
         [Fact]
         public void CreditNoteNewSave_saves_edits_and_deletes() =>
-            Cycle("CreditNoteNewSave", (op, id, tag) => new[] { R("CreditNote_New", "CreditNote_No CreditNote_Date CompanyId BranchId LedgerId BookingId PurchaseBillId BaseFare CusCommAmt AgentDisc CancellationAmt AgentCancellationAmt AmtCollFrmCus CreditNoteAmt FiscalYear Remarks CreatedBy CreatedDate ModifyBy ModifyDate OpType CreditNoteId",
+            Cycle("CreditNoteNewSave", (op, id, tag) => new[] { R("CreditNote_New", CreditNote,
                 ("OpType", op), ("CreditNoteId", id), ("Remarks", tag), ("CreditNoteAmt", 8.25)) },
                 "tbl_creditnote", "creditnoteid", "remarks", (id, t) => Rows(1, "tbl_creditnote", "creditnoteid", id, "creditnoteamt::text", "8.25"), null, 0);
 
@@ -268,11 +270,14 @@ namespace BackEnd.Tests
             Rows(1, "tbl_contra_hdr", "contraid", id, "narration", tag);
             Rows(0, "tbl_contra_dtl", "contraid", id);
 
-            // DebitNoteSave passes over an unreadable value and the parameters after it: nothing is saved, the answer is 0.
-            tag = Tag();
-            Assert.Equal("0", Answer("DebitNoteSave", R("DebitNote", DebitNote,
-                ("OpType", "New"), ("BaseFare", "abc"), ("Remarks", tag))));
-            Assert.Equal(0L, Count("tbl_debitnote", "remarks = @t", ("t", tag)));
+            // A note with an unreadable value is answered with the conversion's message; nothing is saved.
+            foreach (var (method, table, cols, db) in new[] { ("DebitNoteSave", "DebitNote", DebitNote, "tbl_debitnote"),
+                ("CreditNoteNewSave", "CreditNote_New", CreditNote, "tbl_creditnote") })
+            {
+                tag = Tag();
+                Assert.Contains("format", Answer(method, R(table, cols, ("OpType", "New"), ("BaseFare", "abc"), ("Remarks", tag))));
+                Assert.Equal(0L, Count(db, "remarks = @t", ("t", tag)));
+            }
         }
     }
 }

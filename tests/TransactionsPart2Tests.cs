@@ -305,12 +305,30 @@ namespace BackEnd.Tests
             Assert.Equal(1, Count("tbl_acc_payment_hdr", "paymentid", id));
             Assert.Equal(0, Count("tbl_acc_payment_dtl", "paymentid", id));
 
-            // The old cargo booking needs its detail table: without it the answer is the null-reference message, nothing kept.
+            // A later detail row may carry a column the first row leaves out (a null the client's DataSet does not write).
+            var first = R(pay.Dtl, pay.DtlCols, ("OpType", "New"));
+            first.Element("BillRef").Remove();
+            id = Id(Save(pay.Method, R(pay.Hdr, pay.Cols, ("OpType", "New"), ("PaymentId", 0)), first,
+                R(pay.Dtl, pay.DtlCols, ("OpType", "New"), ("BillRef", "B2"))));
+            Assert.Equal(new[] { "", "B2" }, Col("tbl_acc_payment_dtl", "coalesce(billref, '')", "paymentid", id));
+
+            // The old cargo booking needs its detail table: without it the answer is the null-reference message, nothing kept;
+            // a detail row that can't be read is answered with its message too.
             var book = Jobs["CargoBookingOrderSave"];
             var name = N();
             var answer = Save(book.Method, R(book.Hdr, book.Cols, ("OpType", "New"), ("BookOrderId", 0), ("ConsigneeName", name)));
             Assert.Contains("Object reference not set", answer);
+            answer = Save(book.Method, R(book.Hdr, book.Cols, ("OpType", "New"), ("BookOrderId", 0), ("ConsigneeName", name)),
+                R(book.Dtl, book.DtlCols, ("OpType", "New"), ("CartonL", "")));
+            Assert.Contains("format", answer);
             Assert.Empty(Db.Rows("select 1 from tbl_cargo_booking_hdr where consigneename = @n", ("n", name)));
+
+            // The new cargo booking with a goods row that can't be read fails as a whole: nothing is kept.
+            name = N();
+            var bad = Good("New", N());
+            bad.Element("Quantity").Value = "";
+            Assert.Throws<InvalidOperationException>(() => Save("CargoBookingOrderSave_New", CargoBooking("New", 0, name, 7), CargoBookingDtl("New", 0, N()), bad));
+            Assert.Empty(Db.Rows("select 1 from tbl_cargo_booking_hdr where sname = @n", ("n", name)));
 
             // A cargo manifest or purchase bill naming a container that does not exist: the database's message, nothing kept.
             foreach (var m in new[] { "CargoManifestSave", "CargoPurchaseBillSave" })

@@ -78,6 +78,19 @@ namespace BackEnd.Tests
             Assert.Equal(code, Col(login, "User_Code"));
         }
 
+        // A user id past 16 bits is updated; an update that fails (no password sent) answers why.
+        [Theory]
+        [InlineData(M)]
+        [InlineData(W)]
+        public void UserPasswordUpdate_of_a_large_user_id_and_a_failing_update(string svc)
+        {
+            long id = Rnd.Next(1_000_000, 2_000_000_000);
+            Db.Rows("insert into tbs_user_mst (user_id, user_code, password) values (@id, @c, 'old')", ("id", id), ("c", U()));
+            Assert.True(string.IsNullOrEmpty(Soap.Text(svc, "UserPasswordUpdate", ("lngUserId", id), ("StrPassword", "new"))));
+            Assert.Equal("new", One("select password from tbs_user_mst where user_id = @id", id));
+            Assert.Contains("Object reference", Soap.Text(svc, "UserPasswordUpdate", ("lngUserId", id)));
+        }
+
         static XElement Right(long user, string product, string menu) => Soap.Row("Table",
             ("UserId", user), ("MenuName", menu), ("Enable", "1"), ("Visible", "1"), ("New", "1"), ("Edit", "0"), ("Del", "0"),
             ("Search", "1"), ("Cancel", "0"), ("SlNo", "1"), ("Print", "1"), ("Save", "1"), ("Product", product),
@@ -99,6 +112,29 @@ namespace BackEnd.Tests
             Assert.Equal("C", Col(rights.Single(), "MenuName"));
             Assert.Equal("Menu C", Col(rights.Single(), "DisplayName"));
             Assert.Equal("Other", Col(Tables(Soap.Call(svc, "sGetUserRights", ("UserID", user), ("Product", q))).Single(), "MenuName"));
+        }
+
+        static string[] Menus(string svc, long user, string product) =>
+            Tables(Soap.Call(svc, "sGetUserRights", ("UserID", user), ("Product", product))).Select(t => Col(t, "MenuName")).ToArray();
+
+        [Theory]
+        [InlineData(M)]
+        [InlineData(W)]
+        public void sSaveUserRights_keeps_the_old_rights_when_a_row_fails_and_takes_a_column_the_first_row_leaves_out(string svc)
+        {
+            long user = Rnd.Next(1_000_000, 2_000_000_000);
+            var p = "P" + U();
+            Assert.Null(Soap.Text(svc, "sSaveUserRights", ("xmlDOC", Soap.DataSet(Right(user, p, "A")))));
+            var bad = Right(user, p, "C");
+            bad.Element("ModifyId").Value = "x";
+            Assert.NotNull(Soap.Text(svc, "sSaveUserRights", ("xmlDOC", Soap.DataSet(Right(user, p, "B"), bad))));
+            Assert.Equal(new[] { "A" }, Menus(svc, user, p));
+
+            // A DataSet leaves a null value out of its row's XML, so a later row may carry a column the first does not.
+            var first = Right(user, p, "D");
+            first.Element("DisplayName").Remove();
+            Assert.Null(Soap.Text(svc, "sSaveUserRights", ("xmlDOC", Soap.DataSet(first, Right(user, p, "E")))));
+            Assert.Equal(new[] { "D", "E" }, Menus(svc, user, p));
         }
 
         // TBS_COMPANY_MST as MasterService reads it (WovenService reads a part of it).

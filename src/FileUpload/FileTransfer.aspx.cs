@@ -18,7 +18,7 @@ namespace CALLAVEL.TARGET.BS.WebService.FileUpload
             lblfilename.Text = Request.QueryString["FNAME"];
             lbltype.Text = Request.QueryString["FTYPE"];
             lbloptype.Text = Request.QueryString["OPTYPE"];
-            lbltitle.Text = "File Attachment(*" + lbltype.Text + ")";
+            lbltitle.Text = "File Attachment(*" + HttpUtility.HtmlEncode(lbltype.Text) + ")";
 
         }
 
@@ -34,7 +34,8 @@ namespace CALLAVEL.TARGET.BS.WebService.FileUpload
 
                 strext = Path.GetExtension(this.FileUpload1.PostedFile.FileName);
 
-                if (SimulateVal.String(lbltype.Text).ToUpper() != SimulateVal.String(strext.ToUpper()))
+                if (SimulateVal.String(lbltype.Text).ToUpper() != SimulateVal.String(strext.ToUpper())
+                    || Array.IndexOf(new[] { ".ASPX", ".ASMX", ".ASHX", ".AXD", ".REM", ".SOAP", ".SVC", ".XAMLX", ".XOML", ".CONFIG" }, strext.ToUpper()) >= 0)
                 {
                     lblmsg.Text = "Invalid File Format";
                     lblmsg.Visible = true;
