@@ -76,9 +76,9 @@ namespace CALLAVEL.TARGET.BS.WebService
                     sqlParam = sqlComd.Parameters.Add("@NetAmt", SimulateVal.Val(drow[PurchaseBillConstants_Cargo.NetAmt]));
                     sqlParam = sqlComd.Parameters.Add("@Remarks", drow[PurchaseBillConstants_Cargo.Remarks].ToString());
                     sqlParam = sqlComd.Parameters.Add("@Financialyear", drow[PurchaseBillConstants_Cargo.Financialyear]);
-                    sqlParam = sqlComd.Parameters.Add("@createdBy", Convert.ToInt16(drow[PurchaseBillConstants_Cargo.createdBy]));
+                    sqlParam = sqlComd.Parameters.Add("@createdBy", Convert.ToInt64(drow[PurchaseBillConstants_Cargo.createdBy]));
                     sqlParam = sqlComd.Parameters.Add("@createdDate", drow[PurchaseBillConstants_Cargo.createdDate].ToString());
-                    sqlParam = sqlComd.Parameters.Add("@modifyBy", Convert.ToInt16(drow[PurchaseBillConstants_Cargo.modifyBy]));
+                    sqlParam = sqlComd.Parameters.Add("@modifyBy", Convert.ToInt64(drow[PurchaseBillConstants_Cargo.modifyBy]));
                     sqlParam = sqlComd.Parameters.Add("@modifyDate", drow[PurchaseBillConstants_Cargo.modifyDate].ToString());
 
                     sqlParam = sqlComd.Parameters.Add("@ManifestId", Convert.ToInt64(drow[PurchaseBillConstants_Cargo.ManifestId]));
