@@ -6,8 +6,8 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    // Jobs group D: MasterService masters, part 1 (Master.asmx.cs, MasterService.asmx.cs, MasterService.3.cs,
-    // TrnsMasterWB.asmx.cs). Each test sends the DataSet a client sends and reads back what was stored.
+    // Jobs group D: MasterService masters, part 1 (MasterService.Shippers.cs, .GeneralMasters.cs, .TaxesCharges.cs,
+    // .BoxTypesDrivers.cs). Each test sends the DataSet a client sends and reads back what was stored.
     public class MastersPart1Tests
     {
         static string U() => Guid.NewGuid().ToString("N")[..10];
