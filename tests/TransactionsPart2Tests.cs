@@ -6,7 +6,7 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    // Jobs group G: TransactionService transactions, part 2 (TransactionService.5 … .12.asmx.cs).
+    // Jobs group G: TransactionService transactions, part 2 (forex, account payments and receipts, cargo bookings, invoices, manifests, journals, bags...).
     public class TransactionsPart2Tests
     {
         const string Svc = "TransactionService";
