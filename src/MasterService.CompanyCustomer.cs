@@ -132,7 +132,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                 Cmd.CommandText = "USP_CompanyLogo_Retrieve";
                 Cmd.CommandType = CommandType.StoredProcedure;
                 Cmd.Transaction = sqlTran;
-                Para = Cmd.Parameters.Add("@Company_Id", Convert.ToInt64(Company_Id));
+                Para = Cmd.Parameters.Add("@Company_Id", Company_Id);
                 SqlDataAdap = new SqlDataAdapter(Cmd);
                 SqlDataAdap.Fill(DS);
                 DisposeConnect();

@@ -142,7 +142,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                         scComm.CommandText = "USP_CurrencyDtlSave";
                         scComm.CommandType = CommandType.StoredProcedure;
                         scComm.Transaction = sqlTran;
-                        scpa = scComm.Parameters.Add("@CurrencyId", Convert.ToInt64(lngCurrencyId));
+                        scpa = scComm.Parameters.Add("@CurrencyId", lngCurrencyId);
                         scpa = scComm.Parameters.Add("@Denomination", Convert.ToString(dtDtl.Rows[i][CurrencyMasterConstants.Denomination]));
                         scpa = scComm.Parameters.Add("@OpType", dtDtl.Rows[i][CurrencyMasterConstants.OpType].ToString());
 
@@ -501,7 +501,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 scComm.Transaction = sqlTran;
 
                                 scpa = scComm.Parameters.Add("@OpenBal_Dtl_Id", Convert.ToInt64(dtDetails.Rows[j]["OpenBal_Dtl_Id"]));
-                                scpa = scComm.Parameters.Add("@OpenBalId", Convert.ToInt64(lngResult));
+                                scpa = scComm.Parameters.Add("@OpenBalId", lngResult);
                                 scpa = scComm.Parameters.Add("@CurrencyId", Convert.ToInt64(dtDetails.Rows[j]["CurrencyId"]));
                                 scpa = scComm.Parameters.Add("@Qty", Convert.ToDouble(dtDetails.Rows[j]["Qty"]));
                                 scpa = scComm.Parameters.Add("@Rate", Convert.ToDouble(dtDetails.Rows[j]["Rate"]));

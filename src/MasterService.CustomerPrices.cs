@@ -84,7 +84,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 SqlCmd.CommandText = "USP_CargoCustomerPrinceList_Dtl_Save";
                                 SqlCmd.CommandType = CommandType.StoredProcedure;
                                 SqlCmd.Transaction = sqlTran;
-                                SqlParam = SqlCmd.Parameters.Add("@QuoteId", Convert.ToInt64(resultValue));
+                                SqlParam = SqlCmd.Parameters.Add("@QuoteId", resultValue);
                                 SqlParam = SqlCmd.Parameters.Add("@BoxTypeId", dtrow.Rows[iRow][Master.CargoStandardPrice.BoxTypeId].ToString());
                                 SqlParam = SqlCmd.Parameters.Add("@BoxSizeId", dtrow.Rows[iRow][Master.CargoStandardPrice.BoxSizeId].ToString());
                                 SqlParam = SqlCmd.Parameters.Add("@CountryId", dtrow.Rows[iRow][Master.CargoStandardPrice.CountryId].ToString());
@@ -185,7 +185,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 SqlCmd.CommandText = "USP_CustomerPriceDetailSave";
                                 SqlCmd.CommandType = CommandType.StoredProcedure;
                                 SqlCmd.Transaction = sqlTran;
-                                SqlParam = SqlCmd.Parameters.Add("@QuoteId", Convert.ToInt64(resultValue));
+                                SqlParam = SqlCmd.Parameters.Add("@QuoteId", resultValue);
                                 SqlParam = SqlCmd.Parameters.Add("@ZoneId", Convert.ToInt64(dtrow.Rows[iRow][CustomerPriceMasterConstants.ZoneId]));
                                 SqlParam = SqlCmd.Parameters.Add("@CountryId", Convert.ToInt64(dtrow.Rows[iRow][CustomerPriceMasterConstants.CountryId]));
                                 SqlParam = SqlCmd.Parameters.Add("@Package", dtrow.Rows[iRow][CustomerPriceMasterConstants.Package].ToString());
@@ -291,7 +291,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 SqlCmd.CommandText = "USP_CRMPriceDetailSave";
                                 SqlCmd.CommandType = CommandType.StoredProcedure;
                                 SqlCmd.Transaction = sqlTran;
-                                SqlParam = SqlCmd.Parameters.Add("@QuoteId", Convert.ToInt64(resultValue));
+                                SqlParam = SqlCmd.Parameters.Add("@QuoteId", resultValue);
                                 SqlParam = SqlCmd.Parameters.Add("@CountryId", Convert.ToInt64(dtrow.Rows[iRow][CustomerPriceMasterConstants.ZoneId]));
                                 SqlParam = SqlCmd.Parameters.Add("@SourceId", Convert.ToInt64(dtrow.Rows[iRow][CustomerPriceMasterConstants.Soucing]));
                                 SqlParam = SqlCmd.Parameters.Add("@CBM", Convert.ToDouble(dtrow.Rows[iRow][CustomerPriceMasterConstants.CBM].ToString()));

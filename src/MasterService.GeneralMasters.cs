@@ -594,7 +594,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 cmd.CommandType = CommandType.StoredProcedure;
                                 cmd.Transaction = sqlTran;
 
-                                sPrm = cmd.Parameters.Add("@TermsAndConditionId", Convert.ToInt64(TermsId));
+                                sPrm = cmd.Parameters.Add("@TermsAndConditionId", TermsId);
                                 sPrm = cmd.Parameters.Add("@Slno", Convert.ToInt64(dt.Rows[i][TermsAndConditionsMasterConstants.Slno]));
                                 sPrm = cmd.Parameters.Add("@TermsAndConditions", dt.Rows[i][TermsAndConditionsMasterConstants.TermsAndConditions].ToString());
                                 sPrm = cmd.Parameters.Add("@OpType", dt.Rows[i][TermsAndConditionsMasterConstants.Optype].ToString());

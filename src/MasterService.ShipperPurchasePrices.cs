@@ -90,7 +90,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                             Sqlcmd.CommandText = "USP_CourierShpPurPriceDtl_Save";
                             Sqlcmd.CommandType = CommandType.StoredProcedure;
                             Sqlcmd.Transaction = sqlTran;
-                            SqlParam = Sqlcmd.Parameters.Add("@QuoteId", Convert.ToInt64(iQuoteId));
+                            SqlParam = Sqlcmd.Parameters.Add("@QuoteId", iQuoteId);
                             SqlParam = Sqlcmd.Parameters.Add("@ZoneId", Convert.ToInt64(dTable.Rows[j][CourierShipperPurchasePriceDetail.ZoneId]));
                             SqlParam = Sqlcmd.Parameters.Add("@Package", dTable.Rows[j][CourierShipperPurchasePriceDetail.Package].ToString());
                             SqlParam = Sqlcmd.Parameters.Add("@Soucing", dTable.Rows[j][CourierShipperPurchasePriceDetail.Soucing].ToString());
@@ -275,7 +275,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                             Sqlcmd.CommandText = "USP_CargoShpPurPriceDtl_Save";
                             Sqlcmd.CommandType = CommandType.StoredProcedure;
                             Sqlcmd.Transaction = sqlTran;                           
-                            SqlParam = Sqlcmd.Parameters.Add("@QuoteId", Convert.ToInt64(iQuoteId));
+                            SqlParam = Sqlcmd.Parameters.Add("@QuoteId", iQuoteId);
                             SqlParam = Sqlcmd.Parameters.Add("@BoxTypeId", dTable.Rows[j][CargoShipperPurchasePriceConstants.BoxTypeId].ToString());
                             SqlParam = Sqlcmd.Parameters.Add("@BoxSizeId", dTable.Rows[j][CargoShipperPurchasePriceConstants.BoxSizeId].ToString());
                             SqlParam = Sqlcmd.Parameters.Add("@CountryId", dTable.Rows[j][CargoShipperPurchasePriceConstants.CountryId].ToString());
@@ -303,7 +303,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                             Sqlcmd.CommandText = "USP_CargoWhShpRateDtl_Save";
                             Sqlcmd.CommandType = CommandType.StoredProcedure;
                             Sqlcmd.Transaction = sqlTran;
-                            SqlParam = Sqlcmd.Parameters.Add("@QuoteId", Convert.ToInt64(iQuoteId));
+                            SqlParam = Sqlcmd.Parameters.Add("@QuoteId", iQuoteId);
                             SqlParam = Sqlcmd.Parameters.Add("@WhCountryId", dTable.Rows[j][CargoShipperPurchasePriceConstants.WhCountryId].ToString());
                             SqlParam = Sqlcmd.Parameters.Add("@WhSourceId", dTable.Rows[j][CargoShipperPurchasePriceConstants.WhSourceId].ToString());
                             SqlParam = Sqlcmd.Parameters.Add("@WhContainerId", dTable.Rows[j][CargoShipperPurchasePriceConstants.WhContainerId].ToString());

@@ -118,7 +118,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                     sqlcmd.CommandText = "USPShipperLinerDetailSave";
                                     sqlcmd.CommandType = CommandType.StoredProcedure;
                                     sqlcmd.Transaction = sqlTran;
-                                    sqlParam = sqlcmd.Parameters.Add("@ShipperLinerId", Convert.ToInt64(shipperLinerId));
+                                    sqlParam = sqlcmd.Parameters.Add("@ShipperLinerId", shipperLinerId);
                                     sqlParam = sqlcmd.Parameters.Add("@Minweight", Convert.ToDouble(dt.Rows[shipperLinerIndex][COL.ShipperLinerDetail.Minweight].ToString()));
                                     sqlParam = sqlcmd.Parameters.Add("@Maxweight", Convert.ToDouble(dt.Rows[shipperLinerIndex][COL.ShipperLinerDetail.Maxweight].ToString()));
                                     sqlParam = sqlcmd.Parameters.Add("@Price", Convert.ToDouble(dt.Rows[shipperLinerIndex][COL.ShipperLinerDetail.Price].ToString()));
@@ -151,7 +151,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                     sqlcmd.CommandText = "USPShipperLinerSourceSave";
                                     sqlcmd.CommandType = CommandType.StoredProcedure;
                                     sqlcmd.Transaction = sqlTran;
-                                    sqlParam = sqlcmd.Parameters.Add("@ShipperLinerId", Convert.ToInt64(shipperLinerId));
+                                    sqlParam = sqlcmd.Parameters.Add("@ShipperLinerId", shipperLinerId);
                                     sqlParam = sqlcmd.Parameters.Add("@SourceId", Convert.ToInt64(dt.Rows[shipperLinerIndex][COL.ShipperLinerSource.SourceId]));                                    
                                     sqlParam = sqlcmd.Parameters.Add("@OpType", dt.Rows[shipperLinerIndex][COL.ShipperLinerDetail.Optype].ToString());
                                     sqlcmd.ExecuteNonQuery();
@@ -249,7 +249,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 sqlcmd.CommandText = "Usp_ZoneDetailSave"; 
                                 sqlcmd.CommandType = CommandType.StoredProcedure;
                                 sqlcmd.Transaction = sqlTran;
-                                sqlParam = sqlcmd.Parameters.Add("@ZoneId", Convert.ToInt64(zoneId));
+                                sqlParam = sqlcmd.Parameters.Add("@ZoneId", zoneId);
                                 sqlParam = sqlcmd.Parameters.Add("@CountryId", Convert.ToInt64(dt.Rows[index][COL.ZoneMasterDetail.CountryId]));
                                 sqlParam = sqlcmd.Parameters.Add("@ZoneDtlId", dt.Rows[index][COL.ZoneMasterDetail.ZoneDtlId].ToString());
                                 sqlParam = sqlcmd.Parameters.Add("@OpType", dt.Rows[index][COL.ZoneMasterDetail.Optype].ToString());
@@ -337,7 +337,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 sqlcmd.CommandText = "USP_BranchLogDtlSave";           
                                 sqlcmd.CommandType = CommandType.StoredProcedure;
                                 sqlcmd.Transaction = sqlTran;
-                                sqlParam = sqlcmd.Parameters.Add("@BranchLogId", Convert.ToInt64(branchLogId));
+                                sqlParam = sqlcmd.Parameters.Add("@BranchLogId", branchLogId);
                                 sqlParam = sqlcmd.Parameters.Add("@BranchId", Convert.ToInt64(dt.Rows[index][COL.Master.BranchLog.BranchId]));
                                 sqlParam = sqlcmd.Parameters.Add("@OpType", dt.Rows[index][COL.Master.BranchLog.Optype].ToString());
                                 sqlcmd.ExecuteNonQuery();
@@ -436,7 +436,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 sqlcmd.CommandText = "USPShipperPriceDetailSave";  
                                 sqlcmd.CommandType = CommandType.StoredProcedure;
                                 sqlcmd.Transaction = sqlTran;
-                                sqlParam = sqlcmd.Parameters.Add("@QuoteId", Convert.ToInt64(quoteId));
+                                sqlParam = sqlcmd.Parameters.Add("@QuoteId", quoteId);
                                 sqlParam = sqlcmd.Parameters.Add("@ZoneId", Convert.ToInt64(dt.Rows[index][COL.ShipperPriceDetail.ZoneId]));
                                 sqlParam = sqlcmd.Parameters.Add("@CountryId", Convert.ToInt64(dt.Rows[index][COL.ShipperPriceDetail.CountryId]));
                                 sqlParam = sqlcmd.Parameters.Add("@Package", dt.Rows[index][COL.ShipperPriceDetail.Package].ToString());

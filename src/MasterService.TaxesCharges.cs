@@ -421,7 +421,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 SqlCom.CommandText = "USP_FuelChargeDetailSave";
                                 SqlCom.CommandType = CommandType.StoredProcedure;
                                 SqlCom.Transaction = sqlTran;
-                                Param = SqlCom.Parameters.Add("@QuoteId", Convert.ToInt64(QuoteId));
+                                Param = SqlCom.Parameters.Add("@QuoteId", QuoteId);
                                 Param = SqlCom.Parameters.Add("@ShipperLinerId", Convert.ToInt64(dataRow[FuelChargeMasterConstants.ShipperLinerId]));
                                 Param = SqlCom.Parameters.Add("@FromDate", dt.Rows[count][FuelChargeMasterConstants.FromDate].ToString());
                                 Param = SqlCom.Parameters.Add("@ToDate", dt.Rows[count][FuelChargeMasterConstants.ToDate].ToString());
@@ -538,7 +538,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 SqlCom.CommandText = "USP_CargoStdPrinceList_Dtl_Save";
                                 SqlCom.CommandType = CommandType.StoredProcedure;
                                 SqlCom.Transaction = sqlTran;
-                                Param = SqlCom.Parameters.Add("@QuoteId", Convert.ToInt64(QuoteId));
+                                Param = SqlCom.Parameters.Add("@QuoteId", QuoteId);
                                 Param = SqlCom.Parameters.Add("@BoxTypeId", dt.Rows[count][ASK.TIMMS.CONSTANTS.Master.CargoStandardPrice.BoxTypeId].ToString());
                                 Param = SqlCom.Parameters.Add("@BoxSizeId", dt.Rows[count][ASK.TIMMS.CONSTANTS.Master.CargoStandardPrice.BoxSizeId].ToString());
                                 Param = SqlCom.Parameters.Add("@CountryId", dt.Rows[count][ASK.TIMMS.CONSTANTS.Master.CargoStandardPrice.CountryId].ToString());

@@ -27,7 +27,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                 SqlComm.Connection = SqlCon;
                 SqlComm.CommandText = "Usp_Return_Parameters";
                 SqlComm.CommandType = CommandType.StoredProcedure;
-                Sparam = SqlComm.Parameters.AddWithValue("@Company_ID", System.Convert.ToInt64(Company_ID));
+                Sparam = SqlComm.Parameters.AddWithValue("@Company_ID", Company_ID);
                 SqlDataAdap.SelectCommand = SqlComm;
                 SqlDataAdap.Fill(ds);
                 xmlDoc = new XmlDocument();
@@ -61,7 +61,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                 SqlComm.Connection = SqlCon;
                 SqlComm.CommandText = "bUserDet";
                 SqlComm.CommandType = CommandType.StoredProcedure;
-                Sparam = SqlComm.Parameters.Add("@Userid", System.Convert.ToInt64(lngUserid));
+                Sparam = SqlComm.Parameters.Add("@Userid", lngUserid);
                 this.SqlDataAdap = new SqlDataAdapter(SqlComm);
                 this.SqlDataAdap.Fill(this.DS);
                 this.DisposeConnect();
@@ -91,7 +91,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                 SqlComm.CommandText = "aUserPasswordUpdate";
                 SqlComm.CommandType = CommandType.StoredProcedure;
                 SqlComm.Transaction = sqlTran;
-                Sparam = SqlComm.Parameters.Add("@UserId", System.Convert.ToInt64(lngUserId));
+                Sparam = SqlComm.Parameters.Add("@UserId", lngUserId);
                 Sparam = SqlComm.Parameters.Add("@UPassword", StrPassword.ToString());
                 SqlComm.ExecuteNonQuery();
                 SqlComm = null;
@@ -510,7 +510,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 Sparam = SqlComm.Parameters.Add("@TotalAmount", System.Convert.ToDouble(dtGrd_Details.Rows[j][TravelBookings.TotalAmount1]));
                                 Sparam = SqlComm.Parameters.Add("@Gender", dtGrd_Details.Rows[j][TravelBookings.Gender]);
                                 Sparam = SqlComm.Parameters.Add("@OpType", dtGrd_Details.Rows[j][TravelBookings.OpType1].ToString());
-                                Sparam = SqlComm.Parameters.Add("@BookingId", System.Convert.ToInt64(BookingId));
+                                Sparam = SqlComm.Parameters.Add("@BookingId", BookingId);
                                 SqlComm.ExecuteNonQuery();
                             }
                         }

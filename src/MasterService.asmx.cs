@@ -732,7 +732,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Transaction = sqlTran;
 
-                param1 = cmd.Parameters.Add("@Userid", Convert.ToInt64(Userid));
+                param1 = cmd.Parameters.Add("@Userid", Userid);
                 SqlDataAdap = new SqlDataAdapter(cmd);
                 SqlDataAdap.Fill(DS);
                 DisposeConnect();
