@@ -129,7 +129,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
                     row = masterDs.Tables[DriverMasterConstats.TableName].Rows[0];
                     sqlPrm = sqlCmd.Parameters.Add("@BranchId", row[DriverMasterConstats.BranchId].ToString());
-                    sqlPrm = sqlCmd.Parameters.Add("@Driver", row[DriverMasterConstats.Driver.ToString()]);
+                    sqlPrm = sqlCmd.Parameters.Add("@Driver", row[DriverMasterConstats.Driver]);
                     sqlPrm = sqlCmd.Parameters.Add("@LicenseNo", row[DriverMasterConstats.LicenseNo].ToString());
                     sqlPrm = sqlCmd.Parameters.Add("@ExpiryDate", row[DriverMasterConstats.ExpiryDate].ToString());
                     sqlPrm = sqlCmd.Parameters.Add("@Active", row[DriverMasterConstats.Active].ToString());

@@ -401,7 +401,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
 
                 sqlTran.Commit();
-                return Convert.ToString(strProfitID);
+                return strProfitID;
             }
 
 
@@ -573,7 +573,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                     scpa = scComm.Parameters.Add("@BoxWidth", SimulateVal.Val(drRow[BoxSizeMasterConstats.BoxWidth]));
                     scpa = scComm.Parameters.Add("@BoxHeight", SimulateVal.Val(drRow[BoxSizeMasterConstats.BoxHeight]));
                     scpa = scComm.Parameters.Add("@Dimension", drRow[BoxSizeMasterConstats.Dimension].ToString());
-                    scpa = scComm.Parameters.Add("@BoxSize", drRow[BoxSizeMasterConstats.BoxSize.ToString()]);
+                    scpa = scComm.Parameters.Add("@BoxSize", drRow[BoxSizeMasterConstats.BoxSize]);
                     scpa = scComm.Parameters.Add("@BoxTypeId", SimulateVal.Val(drRow[BoxSizeMasterConstats.BoxTypeId]));
                     scpa = scComm.Parameters.Add("@Active", drRow[BoxSizeMasterConstats.Active].ToString());
                     if (drRow[BoxSizeMasterConstats.OpType].ToString() == "New")

@@ -42,7 +42,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
                     DataRow dataRow = ds.Tables[TaxMasterConstants.TableName].Rows[0];
                     Param = SqlCom.Parameters.Add("@TaxName", dataRow[TaxMasterConstants.TaxName].ToString());
-                    Param = SqlCom.Parameters.Add("@TaxCode", dataRow[TaxMasterConstants.TaxCode.ToString()]);
+                    Param = SqlCom.Parameters.Add("@TaxCode", dataRow[TaxMasterConstants.TaxCode]);
                     Param = SqlCom.Parameters.Add("@TaxPercent", Convert.ToDouble(dataRow[TaxMasterConstants.TaxPercent]));
                     Param = SqlCom.Parameters.Add("@Remark", dataRow[TaxMasterConstants.Remark].ToString());
                     Param = SqlCom.Parameters.Add("@Active", dataRow[TaxMasterConstants.Active].ToString());
@@ -124,7 +124,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
                     DataRow dataRow = ds.Tables[FollowUpsMasterConstants.TableName].Rows[0];
                     Param = SqlCom.Parameters.Add("@FollowUpName", dataRow[FollowUpsMasterConstants.FollowUpName].ToString());
-                    Param = SqlCom.Parameters.Add("@FollowUpCode", dataRow[FollowUpsMasterConstants.FollowUpCode.ToString()]);
+                    Param = SqlCom.Parameters.Add("@FollowUpCode", dataRow[FollowUpsMasterConstants.FollowUpCode]);
                     Param = SqlCom.Parameters.Add("@Active", dataRow[FollowUpsMasterConstants.Active].ToString());
                     if (dataRow[FollowUpsMasterConstants.OpType].ToString() == "New")
                     {
@@ -203,7 +203,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
                     DataRow dataRow = ds.Tables[ReferralSourceMasterConstants.TableName].Rows[0];
                     Param = SqlCom.Parameters.Add("@ReferralSourceName", dataRow[ReferralSourceMasterConstants.ReferralSourceName].ToString());
-                    Param = SqlCom.Parameters.Add("@ReferralSourceCode", dataRow[ReferralSourceMasterConstants.ReferralSourceCode.ToString()]);
+                    Param = SqlCom.Parameters.Add("@ReferralSourceCode", dataRow[ReferralSourceMasterConstants.ReferralSourceCode]);
                     Param = SqlCom.Parameters.Add("@Active", dataRow[ReferralSourceMasterConstants.Active].ToString());
                     if (dataRow[ReferralSourceMasterConstants.OpType].ToString() == "New")
                     {
@@ -282,7 +282,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
                     DataRow dataRow = ds.Tables[ContainerMasterConstants.TableName].Rows[0];
                     Param = SqlCom.Parameters.Add("@ContainerName", dataRow[ContainerMasterConstants.ContainerName].ToString());
-                    Param = SqlCom.Parameters.Add("@ContainerCode", dataRow[ContainerMasterConstants.ContainerCode.ToString()]);
+                    Param = SqlCom.Parameters.Add("@ContainerCode", dataRow[ContainerMasterConstants.ContainerCode]);
                     Param = SqlCom.Parameters.Add("@Active", dataRow[ContainerMasterConstants.Active].ToString());
 
                     if (dataRow[ContainerMasterConstants.OpType].ToString() == "New")

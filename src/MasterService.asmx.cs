@@ -279,7 +279,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (Exception ex)
             {
-                return ex.Message.ToString();
+                return ex.Message;
 
             }
         }
@@ -551,7 +551,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (Exception ex)
             {
-                string failMessage = "Back Up Process Failed, Please Check Configured Backup File Path :  " + SqlCon.DataSource.ToString() + "\\" + BackUpPath;
+                string failMessage = "Back Up Process Failed, Please Check Configured Backup File Path :  " + SqlCon.DataSource + "\\" + BackUpPath;
                 DisposeConnect();
                 return (failMessage);
 
@@ -585,7 +585,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                 }
                 catch (Exception ex)
                 {
-                    string failMessage = "Back Up Process Failed, Please Check Configured Backup File Path :  " + SqlCon.DataSource.ToString() + "\\" + BackUpPath;
+                    string failMessage = "Back Up Process Failed, Please Check Configured Backup File Path :  " + SqlCon.DataSource + "\\" + BackUpPath;
                     DisposeConnect();
                     return (failMessage);
                 }
