@@ -30,7 +30,6 @@ namespace CALLAVEL.TARGET.BS.WebService
                 Sparam = SqlComm.Parameters.AddWithValue("@Company_ID", Company_ID);
                 SqlDataAdap.SelectCommand = SqlComm;
                 SqlDataAdap.Fill(ds);
-                xmlDoc = new XmlDocument();
                 xmlDoc = XMLSerializer.GetXMLDoc(ds);
             }
             catch (SqlException ex)

@@ -454,7 +454,6 @@ namespace CALLAVEL.TARGET.BS.WebService
 
                 da.SelectCommand = cmd;
                 da.Fill(DS);
-                retval = new XmlDocument();
                 retval = XMLSerializer.GetXMLDoc(DS);
             }
             catch (Exception ex)
