@@ -24,7 +24,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             SqlCommand scComm = null;
             SqlParameter scpa = new SqlParameter();
             DataSet dsXmlToDataSet = new DataSet();
-            long lngPackageEnquiryID = 0;
+            long lngBookingId = 0;
             dsXmlToDataSet = XMLDeSerializer.ConvertToDataSet(xmlDoc);
             try
             {
@@ -56,10 +56,10 @@ namespace CALLAVEL.TARGET.BS.WebService
                     scpa.Direction = ParameterDirection.Input;
                     scpa.DbType = DbType.Int64;
                     scComm.ExecuteNonQuery();
-                    lngPackageEnquiryID = Convert.ToInt64(drRow[TravelBookings.BookingID]);
+                    lngBookingId = Convert.ToInt64(drRow[TravelBookings.BookingID]);
                 }
                 sqlTran.Commit();
-                return Convert.ToString(lngPackageEnquiryID);
+                return Convert.ToString(lngBookingId);
             }
             catch (SqlException ex)
             {
@@ -256,7 +256,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             SqlCommand scComm = null;
             SqlParameter scpa = new SqlParameter();
             DataSet dsXmlToDataSet = new DataSet();
-            long lngCurrencyId = 0;
+            long lngGoodsId = 0;
 
             dsXmlToDataSet = XMLDeSerializer.ConvertToDataSet(xmlDoc);
             try
@@ -299,18 +299,18 @@ namespace CALLAVEL.TARGET.BS.WebService
                     {
 
 
-                        lngCurrencyId = Convert.ToInt64(scpa.Value);
+                        lngGoodsId = Convert.ToInt64(scpa.Value);
                     }
                     else
                     {
-                        lngCurrencyId = Convert.ToInt64(drRow[GoodsMaster.GoodseId]);
+                        lngGoodsId = Convert.ToInt64(drRow[GoodsMaster.GoodseId]);
                     }
 
                 }
 
 
                 sqlTran.Commit();
-                return Convert.ToString(lngCurrencyId);
+                return Convert.ToString(lngGoodsId);
             }
             catch (SqlException ex)
             {

@@ -111,10 +111,10 @@ namespace CALLAVEL.TARGET.BS.WebService
                 sqlTran.Commit();
                 return Convert.ToString(iQuoteId);
             }
-            catch (SqlException eDocType)
+            catch (SqlException sqlEx)
             {
                 if (sqlTran != null) sqlTran.Rollback();
-                return eDocType.Message;
+                return sqlEx.Message;
             }
             finally
             {
@@ -188,10 +188,10 @@ namespace CALLAVEL.TARGET.BS.WebService
                 sqlTran.Commit();
                 return Convert.ToString(iQuoteId);
             }
-            catch (SqlException eDocType)
+            catch (SqlException sqlEx)
             {
                 if (sqlTran != null) sqlTran.Rollback();
-                return eDocType.Message;
+                return sqlEx.Message;
             }
             finally
             {
@@ -319,10 +319,10 @@ namespace CALLAVEL.TARGET.BS.WebService
                 sqlTran.Commit();
                 return Convert.ToString(iQuoteId);
             }
-            catch (SqlException eDocType)
+            catch (SqlException sqlEx)
             {
                 if (sqlTran != null) sqlTran.Rollback();
-                return eDocType.Message;
+                return sqlEx.Message;
             }
             finally
             {
@@ -404,10 +404,10 @@ namespace CALLAVEL.TARGET.BS.WebService
                 sqlTran.Commit();
                 return Convert.ToString(iWeightId);
             }
-            catch (SqlException eDocType)
+            catch (SqlException sqlEx)
             {
                 if (sqlTran != null) sqlTran.Rollback();
-                return eDocType.Message;
+                return sqlEx.Message;
             }
             finally
             {

@@ -317,7 +317,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             SqlCommand SqlComm = null;
             SqlParameter Sparam = new SqlParameter();
             DataSet DS = new DataSet();
-            Int64 LocationId = 0;
+            Int64 FlightId = 0;
             DS = XMLDeSerializer.ConvertToDataSet(xmlDoc);
 
             try
@@ -364,15 +364,15 @@ namespace CALLAVEL.TARGET.BS.WebService
 
                     if (dr[TravelFlightMasters.OpType].ToString() == "New")
                     {
-                        LocationId = System.Convert.ToInt64(Sparam.Value);
+                        FlightId = System.Convert.ToInt64(Sparam.Value);
                     }
                     else
                     {
-                        LocationId = System.Convert.ToInt64(dr[TravelFlightMasters.FlightID]);
+                        FlightId = System.Convert.ToInt64(dr[TravelFlightMasters.FlightID]);
                     }
                 }
                 sqlTran.Commit();
-                return System.Convert.ToString(LocationId);
+                return System.Convert.ToString(FlightId);
             }
             catch (SqlException ex)
             {
