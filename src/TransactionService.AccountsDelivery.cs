@@ -231,7 +231,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 cmd.CommandType = CommandType.StoredProcedure;
                                 cmd.Transaction = sqlTran;
 
-                                parm = cmd.Parameters.Add("@ContraId", Convert.ToInt64(AccGroupId));
+                                parm = cmd.Parameters.Add("@ContraId", AccGroupId);
                                 parm = cmd.Parameters.Add("@LedgerId", Convert.ToInt64(dtDtl.Rows[j][Contra.LedgerId]));
                                 parm = cmd.Parameters.Add("@Particulars", dtDtl.Rows[j][Contra.Particulars].ToString());
 
@@ -330,7 +330,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 cmd.CommandType = CommandType.StoredProcedure;
                                 cmd.Transaction = sqlTran;
 
-                                parm = cmd.Parameters.Add("@CurrencyDenomId", Convert.ToInt64(CurrencyDenomId));
+                                parm = cmd.Parameters.Add("@CurrencyDenomId", CurrencyDenomId);
                                 parm = cmd.Parameters.Add("@Denomination", Convert.ToDouble(dtDtl.Rows[j][CurrencyDenomination.Denomination]));
                                 parm = cmd.Parameters.Add("@Nos", Convert.ToDouble(dtDtl.Rows[j][CurrencyDenomination.Nos]));
                                 parm = cmd.Parameters.Add("@Value", Convert.ToDouble(dtDtl.Rows[j][CurrencyDenomination.Value]));

@@ -94,7 +94,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 sqlCommand.CommandType = CommandType.StoredProcedure;
                                 sqlCommand.Transaction = sqlTran;
 
-                                pm = sqlCommand.Parameters.Add("@TransferId", Convert.ToInt64(retTransferId));
+                                pm = sqlCommand.Parameters.Add("@TransferId", retTransferId);
                                 pm = sqlCommand.Parameters.Add("@CurrencyID", Convert.ToInt64(dtl.Rows[i][CurrencyTransferConstants.CurrencyID]));
                                 pm = sqlCommand.Parameters.Add("@TransferQty", Convert.ToDouble(dtl.Rows[i][CurrencyTransferConstants.TransferQty]));
                                 pm = sqlCommand.Parameters.Add("@Rate", Convert.ToDouble(dtl.Rows[i][CurrencyTransferConstants.Rate]));
@@ -203,7 +203,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
                             DataRow dtl = ds.Tables[CargoCustomInvoiceConstants.DtlTableName_Ship].Rows[0];
 
-                            pm = sqlCommand.Parameters.Add("@InvoiceId", Convert.ToInt64(retInvoiceId));
+                            pm = sqlCommand.Parameters.Add("@InvoiceId", retInvoiceId);
                             pm = sqlCommand.Parameters.Add("@OriginId", Convert.ToInt64(dtl[CargoCustomInvoiceConstants.OriginId]));
                             pm = sqlCommand.Parameters.Add("@DestId", Convert.ToInt64(dtl[CargoCustomInvoiceConstants.DestId]));
                             pm = sqlCommand.Parameters.Add("@PreCarriage", dtl[CargoCustomInvoiceConstants.PreCarriage].ToString());
@@ -236,7 +236,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 sqlCommand.CommandType = CommandType.StoredProcedure;
                                 sqlCommand.Transaction = sqlTran;
 
-                                pm = sqlCommand.Parameters.Add("@InvoiceId", Convert.ToInt64(retInvoiceId));
+                                pm = sqlCommand.Parameters.Add("@InvoiceId", retInvoiceId);
                                 pm = sqlCommand.Parameters.Add("@GoodsDesc", dtl.Rows[i][CargoCustomInvoiceConstants.GoodsDesc].ToString());
                                 pm = sqlCommand.Parameters.Add("@HSCode", dtl.Rows[i][CargoCustomInvoiceConstants.HSCode].ToString());
                                 pm = sqlCommand.Parameters.Add("@Box", dtl.Rows[i][CargoCustomInvoiceConstants.BoxNo]);
@@ -267,7 +267,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 sqlCommand.CommandType = CommandType.StoredProcedure;
                                 sqlCommand.Transaction = sqlTran;
 
-                                pm = sqlCommand.Parameters.Add("@InvoiceId", Convert.ToInt64(retInvoiceId));
+                                pm = sqlCommand.Parameters.Add("@InvoiceId", retInvoiceId);
                                 pm = sqlCommand.Parameters.Add("@BoxNo", dtl.Rows[i][CargoCustomInvoiceConstants.BoxNo].ToString());
                                 pm = sqlCommand.Parameters.Add("@CLength", Convert.ToDouble(dtl.Rows[i][CargoCustomInvoiceConstants.CLength]));
                                 pm = sqlCommand.Parameters.Add("@CWidth", Convert.ToDouble(dtl.Rows[i][CargoCustomInvoiceConstants.CWidth]));
@@ -413,7 +413,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 sqlCommand.CommandType = CommandType.StoredProcedure;
                                 sqlCommand.Transaction = sqlTran;
 
-                                pm = sqlCommand.Parameters.Add("@SalesBillId", Convert.ToInt64(retSalesBillId));
+                                pm = sqlCommand.Parameters.Add("@SalesBillId", retSalesBillId);
                                 pm = sqlCommand.Parameters.Add("@ShipperId", Convert.ToInt64(dtl.Rows[i][SalesBillConstants.ShipperId]));
                                 pm = sqlCommand.Parameters.Add("@BookOrderId", Convert.ToInt64(dtl.Rows[i][SalesBillConstants.BookOrderId]));
                                 pm = sqlCommand.Parameters.Add("@SalesBillDtlId", dtl.Rows[i][SalesBillConstants.SalesBillDtlId].ToString());

@@ -91,7 +91,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 sqlCmd.CommandType = CommandType.StoredProcedure;
                                 sqlCmd.Transaction = sqlTran;
 
-                                sqlPar = sqlCmd.Parameters.Add("@DebitId", Convert.ToInt64(DebitId));
+                                sqlPar = sqlCmd.Parameters.Add("@DebitId", DebitId);
                                 sqlPar = sqlCmd.Parameters.Add("@BillNo", Convert.ToInt64(dt.Rows[j][CourierCargoDebitNoteConstants.BillNo]));
                                 sqlPar = sqlCmd.Parameters.Add("@BillDate",dt.Rows[j][CourierCargoDebitNoteConstants.BillDate].ToString());
                                 sqlPar = sqlCmd.Parameters.Add("@BillAmt", Convert.ToDouble(dt.Rows[j][CourierCargoDebitNoteConstants.BillAmt]));
@@ -259,7 +259,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 sqlCmd.CommandType = CommandType.StoredProcedure;
                                 sqlCmd.Transaction = sqlTran;
 
-                                sqlPar = sqlCmd.Parameters.Add("@PurchaseId", Convert.ToInt64(PurchaseId));
+                                sqlPar = sqlCmd.Parameters.Add("@PurchaseId", PurchaseId);
                                 sqlPar = sqlCmd.Parameters.Add("@ShipperId", Convert.ToInt64(dt.Rows[j][PurchaseBillConstants.ShipperId]));
                                 sqlPar = sqlCmd.Parameters.Add("@BookOrderId", Convert.ToInt64(dt.Rows[j][PurchaseBillConstants.BookOrderId]));
                                 sqlPar = sqlCmd.Parameters.Add("@DtlDate", dt.Rows[j][PurchaseBillConstants.DtlDate].ToString());

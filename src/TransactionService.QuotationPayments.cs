@@ -114,7 +114,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 sqlCmd.CommandText = "USP_CargoQuotationDetailSave";
                                 sqlCmd.CommandType = CommandType.StoredProcedure;
                                 sqlCmd.Transaction = sqlTran;
-                                sqlParam = sqlCmd.Parameters.Add("@QuotationId", Convert.ToInt64(transactionId));
+                                sqlParam = sqlCmd.Parameters.Add("@QuotationId", transactionId);
                                 sqlParam = sqlCmd.Parameters.Add("@BoxSelect", dtbl.Rows[intRow][CargoQuotationConstant.BoxSelect].ToString());
                                 sqlParam = sqlCmd.Parameters.Add("@CBoxTypeId", Convert.ToInt64(dtbl.Rows[intRow][CargoQuotationConstant.CBoxTypeId]));
                                 sqlParam = sqlCmd.Parameters.Add("@CBoxType", dtbl.Rows[intRow][CargoQuotationConstant.CBoxType].ToString());
@@ -242,7 +242,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 sqlCmd.CommandType = CommandType.StoredProcedure;
                                 sqlCmd.Transaction = sqlTran;
                                 sqlParam = sqlCmd.Parameters.Add("@PaymentDtlID", Convert.ToInt64(dtbl.Rows[intRow][BillPayMentConstant.PaymentDtlID]));
-                                sqlParam = sqlCmd.Parameters.Add("@PaymentID", Convert.ToInt64(transactionId));
+                                sqlParam = sqlCmd.Parameters.Add("@PaymentID", transactionId);
                                 sqlParam = sqlCmd.Parameters.Add("@PurchaseID", Convert.ToInt64(dtbl.Rows[intRow][BillPayMentConstant.PurchaseID]));
                                 sqlParam = sqlCmd.Parameters.Add("@PayAmount", Convert.ToDouble(dtbl.Rows[intRow][BillPayMentConstant.PayAmount]));
                                 sqlParam = sqlCmd.Parameters.Add("@PaidAmount", Convert.ToDouble(dtbl.Rows[intRow][BillPayMentConstant.PaidAmount]));
@@ -349,7 +349,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 sqlCmd.CommandText = "USP_CreditDtlSave";
                                 sqlCmd.CommandType = CommandType.StoredProcedure;
                                 sqlCmd.Transaction = sqlTran;
-                                sqlParam = sqlCmd.Parameters.Add("@CreditId", Convert.ToInt64(transactionId));
+                                sqlParam = sqlCmd.Parameters.Add("@CreditId", transactionId);
                                 sqlParam = sqlCmd.Parameters.Add("@BillNo", Convert.ToInt64(dtbl.Rows[intRow][CreditNoteConstants.BillNo]));
                                 sqlParam = sqlCmd.Parameters.Add("@BillDate", dtbl.Rows[intRow][CreditNoteConstants.BillDate].ToString());
                                 sqlParam = sqlCmd.Parameters.Add("@BillAmt", Convert.ToDouble(dtbl.Rows[intRow][CreditNoteConstants.BillAmt]));

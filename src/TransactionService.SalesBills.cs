@@ -123,7 +123,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 oocmd.CommandType = CommandType.StoredProcedure;
                                 oocmd.Transaction = sqlTran;
 
-                                oparam = oocmd.Parameters.Add("@SalesBillId", Convert.ToInt64(_lSalesBillId));
+                                oparam = oocmd.Parameters.Add("@SalesBillId", _lSalesBillId);
                                 oparam = oocmd.Parameters.Add("@ShipperId", Convert.ToInt64(odt.Rows[i][SalesBillConstants.ShipperId]));
                                 oparam = oocmd.Parameters.Add("@BookOrderId", Convert.ToInt64(odt.Rows[i][SalesBillConstants.BookOrderId]));
                                 oparam = oocmd.Parameters.Add("@DtlDate", odt.Rows[i][SalesBillConstants.DtlDate].ToString());
@@ -264,7 +264,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 oocmd.CommandType = CommandType.StoredProcedure;
                                 oocmd.Transaction = sqlTran;
 
-                                oparam = oocmd.Parameters.Add("@BillReceiptId", Convert.ToInt64(_lBillReceiptId));
+                                oparam = oocmd.Parameters.Add("@BillReceiptId", _lBillReceiptId);
                                 oparam = oocmd.Parameters.Add("@BillNo", Convert.ToInt64(odt.Rows[i][BillReceiptConstants.BillNo]));
                                 oparam = oocmd.Parameters.Add("@BillDate", odt.Rows[i][BillReceiptConstants.BillDate].ToString());
                                 oparam = oocmd.Parameters.Add("@BillAmount", Convert.ToDouble(odt.Rows[i][BillReceiptConstants.BillAmount]));
