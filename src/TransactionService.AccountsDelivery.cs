@@ -172,7 +172,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             SqlCommand cmd = null;
             SqlParameter parm = new SqlParameter();
             DataSet ds = new DataSet();
-            long AccGroupId = 0;
+            long ContraId = 0;
             int i = 0;
             int j = 0;
             ds = XMLDeSerializer.ConvertToDataSet(xmlDoc);
@@ -209,11 +209,11 @@ namespace CALLAVEL.TARGET.BS.WebService
                     cmd.ExecuteNonQuery();
                     if (drMain[Contra.OPtype].ToString() == "New")
                     {
-                        AccGroupId = Convert.ToInt64(parm.Value);
+                        ContraId = Convert.ToInt64(parm.Value);
                     }
                     else
                     {
-                        AccGroupId = Convert.ToInt64(drMain[Contra.ContraId]);
+                        ContraId = Convert.ToInt64(drMain[Contra.ContraId]);
                     }
 
                     try
@@ -231,7 +231,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 cmd.CommandType = CommandType.StoredProcedure;
                                 cmd.Transaction = sqlTran;
 
-                                parm = cmd.Parameters.Add("@ContraId", AccGroupId);
+                                parm = cmd.Parameters.Add("@ContraId", ContraId);
                                 parm = cmd.Parameters.Add("@LedgerId", Convert.ToInt64(dtDtl.Rows[j][Contra.LedgerId]));
                                 parm = cmd.Parameters.Add("@Particulars", dtDtl.Rows[j][Contra.Particulars].ToString());
 
@@ -247,7 +247,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                 }
 
                 sqlTran.Commit();
-                return Convert.ToString(AccGroupId);
+                return Convert.ToString(ContraId);
 
             }
             catch (SqlException err)
