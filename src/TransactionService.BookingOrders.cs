@@ -19,7 +19,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             SqlParameter param = new SqlParameter();
             DataSet ds = new DataSet();
             long RecordId = 0;
-            long RecordId1 = 0;
+            long RecordDtlId = 0;
             int j = 0;
             ds = XMLDeSerializer.ConvertToDataSet(xmlDoc);
             try
@@ -177,7 +177,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 param.Direction = ParameterDirection.InputOutput;
                                 param.DbType = DbType.Int32;
                                 sqlComm.ExecuteNonQuery();
-                                RecordId1 = Convert.ToInt64(param.Value);
+                                RecordDtlId = Convert.ToInt64(param.Value);
 
                                 DataRow row = ds.Tables[BookingOrderConstatnts.TableName].Rows[0];
                                 if (row[BookingOrderConstatnts.Optype].ToString() != "Delete")
@@ -195,7 +195,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                         param = sqlComm.Parameters.Add("@BookTrackTime", SqlDbType.Time);
                                         param.Value = DateTime.Now.TimeOfDay;
                                         param = sqlComm.Parameters.Add("@BookOrderId", Convert.ToInt32(RecordId));
-                                        param = sqlComm.Parameters.Add("@Booking_Dtl_Id", Convert.ToInt32(RecordId1));
+                                        param = sqlComm.Parameters.Add("@Booking_Dtl_Id", Convert.ToInt32(RecordDtlId));
                                         param = sqlComm.Parameters.Add("@UpdatedOn", row[BookingOrderConstatnts.Createdon].ToString());
                                         param = sqlComm.Parameters.Add("@UpdatedBy", Convert.ToInt64(row[BookingOrderConstatnts.CreatedBy]));
                                         param = sqlComm.Parameters.Add("@OpType", dt.Rows[j][BookingOrderConstatnts.Optype].ToString());
