@@ -279,7 +279,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                             Cmd.CommandType = CommandType.StoredProcedure;
                             Cmd.Transaction = sqlTran;
                             DataRow ShipDR = myDS.Tables[InvoiceConstants.DtlTableName_Ship].Rows[0];
-                            Param = Cmd.Parameters.Add("@InvoiceId", Convert.ToInt64(RecordId));
+                            Param = Cmd.Parameters.Add("@InvoiceId", RecordId);
                             Param = Cmd.Parameters.Add("@OriginId", Convert.ToInt64(ShipDR[InvoiceConstants.OriginId]));
                             Param = Cmd.Parameters.Add("@DestId", Convert.ToInt64(ShipDR[InvoiceConstants.DestId]));
                             Param = Cmd.Parameters.Add("@PreCarriage", ShipDR[InvoiceConstants.PreCarriage].ToString());
@@ -310,7 +310,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 Cmd.CommandText = "USP_InvoiceDtlSave";
                                 Cmd.CommandType = CommandType.StoredProcedure;
                                 Cmd.Transaction = sqlTran;
-                                Param = Cmd.Parameters.Add("@InvoiceId", Convert.ToInt64(RecordId));
+                                Param = Cmd.Parameters.Add("@InvoiceId", RecordId);
                                 Param = Cmd.Parameters.Add("@GoodsDesc", dt.Rows[iRow][InvoiceConstants.GoodsDesc].ToString());
                                 Param = Cmd.Parameters.Add("@HSCode", dt.Rows[iRow][InvoiceConstants.HSCode].ToString());
                                 Param = Cmd.Parameters.Add("@Box", dt.Rows[iRow][InvoiceConstants.BoxNo]);
@@ -340,7 +340,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 Cmd.CommandText = "USP_InvoiceDtlCarton_Save";
                                 Cmd.CommandType = CommandType.StoredProcedure;
                                 Cmd.Transaction = sqlTran;
-                                Param = Cmd.Parameters.Add("@InvoiceId", Convert.ToInt64(RecordId));
+                                Param = Cmd.Parameters.Add("@InvoiceId", RecordId);
                                 Param = Cmd.Parameters.Add("@BoxNo", dt.Rows[iRow][InvoiceConstants.BoxNo].ToString());
                                 Param = Cmd.Parameters.Add("@CLength", Convert.ToDouble(dt.Rows[iRow][InvoiceConstants.CLength]));
                                 Param = Cmd.Parameters.Add("@CWidth", Convert.ToDouble(dt.Rows[iRow][InvoiceConstants.CWidth]));

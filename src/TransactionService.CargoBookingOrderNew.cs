@@ -149,7 +149,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                             Cmd.CommandText = "USP_CargoBooking_Dtl_Save";
                             Cmd.CommandType = CommandType.StoredProcedure;
                             Cmd.Transaction = this.sqlTran;
-                            Param = Cmd.Parameters.Add("@BookOrderId", Convert.ToInt64(BookOrderId));
+                            Param = Cmd.Parameters.Add("@BookOrderId", BookOrderId);
                             Param = Cmd.Parameters.Add("@BoxSelect", dtbl.Rows[i][Cargo_BookingOrderConstatnts.BoxSelect].ToString());
                             Param = Cmd.Parameters.Add("@CBoxTypeId", Convert.ToInt64(dtbl.Rows[i][Cargo_BookingOrderConstatnts.CBoxTypeId]));
                             Param = Cmd.Parameters.Add("@CBoxType", dtbl.Rows[i][Cargo_BookingOrderConstatnts.CBoxType].ToString());
@@ -202,8 +202,8 @@ namespace CALLAVEL.TARGET.BS.WebService
                                     Param = Cmd.Parameters.Add("@BookTrackDate", drMasterTable1[Cargo_BookingOrderConstatnts.BookDate].ToString());
                                     Param = Cmd.Parameters.Add("@BookTrackTime", SqlDbType.Time);
                                     Param.Value = DateTime.Now.TimeOfDay;
-                                    Param = Cmd.Parameters.Add("@BookOrderId", Convert.ToInt64(BookOrderId));
-                                    Param = Cmd.Parameters.Add("@Booking_Dtl_Id", Convert.ToInt64(BookDtlID));
+                                    Param = Cmd.Parameters.Add("@BookOrderId", BookOrderId);
+                                    Param = Cmd.Parameters.Add("@Booking_Dtl_Id", BookDtlID);
                                     Param = Cmd.Parameters.Add("@UpdatedOn", drMasterTable1[Cargo_BookingOrderConstatnts.Createdon].ToString());
                                     Param = Cmd.Parameters.Add("@UpdatedBy", Convert.ToInt64(drMasterTable1[Cargo_BookingOrderConstatnts.CreatedBy]));
                                     Param = Cmd.Parameters.Add("@OpType", dtbl.Rows[i][Cargo_BookingOrderConstatnts.OpType].ToString());
@@ -236,7 +236,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 Cmd.CommandText = "USP_BOOKINGGOOD_DTL_SAVE";
                                 Cmd.CommandType = CommandType.StoredProcedure;
                                 Cmd.Transaction = this.sqlTran;
-                                Param = Cmd.Parameters.Add("@BookOrderId", Convert.ToInt64(BookOrderId));
+                                Param = Cmd.Parameters.Add("@BookOrderId", BookOrderId);
                                 Param = Cmd.Parameters.Add("@GoodsId", Convert.ToInt64(dtblingoods.Rows[i][BookOrderGoodConstant.GoodId]));
                                 Param = Cmd.Parameters.Add("@Sel", dtblingoods.Rows[i][BookOrderGoodConstant.Sel].ToString());
                                 Param = Cmd.Parameters.Add("@SlNo", Convert.ToInt64(dtblingoods.Rows[i][BookOrderGoodConstant.Slno]));
@@ -265,7 +265,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                     DataRow drMasterTable2 = ds.Tables[Cargo_BookingOrderConstatnts.TableName].Rows[0];
                     if (!(drMasterTable2["OpType"].ToString() == OpTypeConstants.Delete))
                     {
-                        UpdateBookingBNumberCargo(Convert.ToInt64(BookOrderId));
+                        UpdateBookingBNumberCargo(BookOrderId);
                     }
                 }
                 #endregion

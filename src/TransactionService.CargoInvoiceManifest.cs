@@ -245,7 +245,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 SqlCmd.CommandText = "USP_CargoManifest_Dtl_Save";
                                 SqlCmd.CommandType = CommandType.StoredProcedure;
                                 SqlCmd.Transaction = sqlTran;
-                                sParam = SqlCmd.Parameters.Add("@Manifestid", Convert.ToInt64(_manifestId));                                
+                                sParam = SqlCmd.Parameters.Add("@Manifestid", _manifestId);                                
                                 sParam = SqlCmd.Parameters.Add("@Bookingid", Convert.ToInt64(DT.Rows[_count1][Transaction.Cargomanifest.Bookingid]));
                                 sParam = SqlCmd.Parameters.Add("@OpType", DT.Rows[_count1][Transaction.Cargomanifest.OpType].ToString());
                                 sParam = SqlCmd.Parameters.Add("@BookingDtl_ID", Convert.ToInt64(DT.Rows[_count1][Transaction.Cargomanifest.BookingDtl_ID]));                                 
@@ -269,7 +269,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                          sParam = SqlCmd.Parameters.Add("@BookOrderId",Convert.ToInt64(DT.Rows[_count1][Transaction.Cargomanifest.Bookingid]));
                                          sParam = SqlCmd.Parameters.Add("@UpdatedOn", HdrRow[Transaction.Cargomanifest.CreatedDate].ToString());
                                          sParam = SqlCmd.Parameters.Add("@UpdatedBy", Convert.ToInt64(HdrRow[Transaction.Cargomanifest.CreatedBy]));
-                                         sParam = SqlCmd.Parameters.Add("@manifistId", Convert.ToInt64(_manifestId));
+                                         sParam = SqlCmd.Parameters.Add("@manifistId", _manifestId);
                                        sParam = SqlCmd.Parameters.Add("@Booking_Dtl_Id", Convert.ToInt64(DT.Rows[_count1][Transaction.Cargomanifest.BookingDtl_ID]));
                                        sParam = SqlCmd.Parameters.Add("@OpType", DT.Rows[_count1][Transaction.Cargomanifest.OpType].ToString());                                       
                                         

@@ -242,7 +242,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 sqlComd.CommandType = CommandType.StoredProcedure;
                                 sqlComd.Transaction = sqlTran;
 
-                                sqlParam = sqlComd.Parameters.Add("@BagNoID", Convert.ToInt64(PnBagNoID));
+                                sqlParam = sqlComd.Parameters.Add("@BagNoID", PnBagNoID);
                                 sqlParam = sqlComd.Parameters.Add("@BookOrderId", Convert.ToInt64(dTable.Rows[CountDtl][GenerateBNumberConstants.BookOrderId]));
                                 sqlParam = sqlComd.Parameters.Add("@BookDtlID", Convert.ToInt64(dTable.Rows[CountDtl][GenerateBNumberConstants.BookDtlID]));
                                 sqlParam = sqlComd.Parameters.Add("@BagDtlID", dTable.Rows[CountDtl][GenerateBNumberConstants.BagDtlID].ToString());

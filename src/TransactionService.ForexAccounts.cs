@@ -87,7 +87,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 cmdSave.CommandText = "USP_Buying_Selling_Curr_Dtl_Save";
                                 cmdSave.CommandType = CommandType.StoredProcedure;
                                 cmdSave.Transaction = sqlTran;
-                                prmSave = cmdSave.Parameters.Add("@VoucherID", Convert.ToInt64(VoucharId));
+                                prmSave = cmdSave.Parameters.Add("@VoucherID", VoucharId);
                                 prmSave = cmdSave.Parameters.Add("@PartyName", dtDetail.Rows[drXML][PurchaseConstants.DTLFromCustomer].ToString());
                                 prmSave = cmdSave.Parameters.Add("@CustomerId", dtDetail.Rows[drXML][PurchaseConstants.DTLFromCustomerID].ToString());
                                 prmSave = cmdSave.Parameters.Add("@ContactNo", dtDetail.Rows[drXML][PurchaseConstants.DTLContactNo].ToString());
@@ -196,7 +196,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 cmdSave.CommandText = "USP_Selling_Curr_Dtl_Save";
                                 cmdSave.CommandType = CommandType.StoredProcedure;
                                 cmdSave.Transaction = sqlTran;
-                                prmSave = cmdSave.Parameters.Add("@SellID", Convert.ToInt64(VoucharId));
+                                prmSave = cmdSave.Parameters.Add("@SellID", VoucharId);
                                 prmSave = cmdSave.Parameters.Add("@PartyName", dtDetail.Rows[drXML][SellConstants.DTLFromCustomer].ToString());
                                 prmSave = cmdSave.Parameters.Add("@CustomerId", Convert.ToInt64(dtDetail.Rows[drXML][SellConstants.DTLFromCustomerID]));
                                 prmSave = cmdSave.Parameters.Add("@ContactNo", dtDetail.Rows[drXML][SellConstants.DTLContactNo].ToString());
@@ -311,7 +311,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 cmdSave.CommandText = "USP_PaymentDtlSave";
                                 cmdSave.CommandType = CommandType.StoredProcedure;
                                 cmdSave.Transaction = sqlTran;
-                                prmSave = cmdSave.Parameters.Add("@PaymentId", Convert.ToInt64(VoucharId));
+                                prmSave = cmdSave.Parameters.Add("@PaymentId", VoucharId);
                                 prmSave = cmdSave.Parameters.Add("@ReceiptFrom", drTable[Transaction.AccPaymentConstant.PaymentTo].ToString());
                                 prmSave = cmdSave.Parameters.Add("@BillRef", dtDetail.Rows[drXML][Transaction.AccPaymentConstant.BillRef].ToString());
                                 prmSave = cmdSave.Parameters.Add("@Particulars", dtDetail.Rows[drXML][Transaction.AccPaymentConstant.Particulars].ToString());
@@ -423,7 +423,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 cmdSave.CommandText = "USP_AccBillReceiptDtlSave";
                                 cmdSave.CommandType = CommandType.StoredProcedure;
                                 cmdSave.Transaction = sqlTran;
-                                prmSave = cmdSave.Parameters.Add("@RecpId", Convert.ToInt64(VoucharId));
+                                prmSave = cmdSave.Parameters.Add("@RecpId", VoucharId);
                                 prmSave = cmdSave.Parameters.Add("@ReceiptFrom", drTable[AccBillReceipt.ReceiptFrom].ToString());
                                 prmSave = cmdSave.Parameters.Add("@BillRefer", dtDetail.Rows[drXML][AccBillReceipt.BillRefer].ToString());
                                 prmSave = cmdSave.Parameters.Add("@VoucherId", Convert.ToInt64(dtDetail.Rows[drXML][AccBillReceipt.VoucherId]));

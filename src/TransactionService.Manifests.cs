@@ -110,7 +110,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 cmd.CommandType = CommandType.StoredProcedure;
                                 cmd.Transaction = sqlTran;
 
-                                Parameter = cmd.Parameters.Add("@Manifestid", Convert.ToInt64(UniqueNo));
+                                Parameter = cmd.Parameters.Add("@Manifestid", UniqueNo);
                                 Parameter = cmd.Parameters.Add("@Bookingid", Convert.ToInt64(dTableShow.Rows[i1][Transaction.Couriermanifest.Bookingid]));
                                 Parameter = cmd.Parameters.Add("@OpType", dTableShow.Rows[i1][Transaction.Couriermanifest.OpType].ToString());
                                 Parameter = cmd.Parameters.Add("@BookingDtl_ID", Convert.ToInt64(dTableShow.Rows[i1][Transaction.Couriermanifest.BookingDtl_ID]));
@@ -136,7 +136,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                         Parameter = cmd.Parameters.Add("@BookOrderId", Convert.ToInt64(dTableShow.Rows[i1][Transaction.Couriermanifest.Bookingid]));
                                         Parameter = cmd.Parameters.Add("@UpdatedOn", dRow[Transaction.Couriermanifest.CreatedDate].ToString());
                                         Parameter = cmd.Parameters.Add("@UpdatedBy", Convert.ToInt64(dRow[Transaction.Couriermanifest.CreatedBy]));
-                                        Parameter = cmd.Parameters.Add("@manifistId", Convert.ToInt64(UniqueNo));
+                                        Parameter = cmd.Parameters.Add("@manifistId", UniqueNo);
                                         Parameter = cmd.Parameters.Add("@Booking_Dtl_Id", Convert.ToInt64(dTableShow.Rows[i1][Transaction.Couriermanifest.BookingDtl_ID]));
                                         Parameter = cmd.Parameters.Add("@OpType", dTableShow.Rows[i1][Transaction.Couriermanifest.OpType].ToString());
                                         cmd.ExecuteNonQuery();
@@ -231,7 +231,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 cmd.CommandType = CommandType.StoredProcedure;
                                 cmd.Transaction = sqlTran;
 
-                                Parameter = cmd.Parameters.Add("@PackingListId", Convert.ToInt64(UniqueNo));
+                                Parameter = cmd.Parameters.Add("@PackingListId", UniqueNo);
                                 Parameter = cmd.Parameters.Add("@BookingId", Convert.ToInt64(dTable.Rows[i1][CargoPackingListConstants.BookingId]));
                                 Parameter = cmd.Parameters.Add("@BoxNo", Convert.ToInt64(dTable.Rows[i1][CargoPackingListConstants.BoxNo]));                            
                                 Parameter = cmd.Parameters.Add("@BookingBox", dTable.Rows[i1][CargoPackingListConstants.BookingBox].ToString());
@@ -412,7 +412,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 cmd.CommandType = CommandType.StoredProcedure;
                                 cmd.Transaction = sqlTran;
 
-                                Parameter = cmd.Parameters.Add("@Poid", Convert.ToInt64(UniqueNo));
+                                Parameter = cmd.Parameters.Add("@Poid", UniqueNo);
                                 Parameter = cmd.Parameters.Add("@InvoiceID", Convert.ToInt64(dTable.Rows[i1][PurchaseBillConstants.InvoiceID]));
                                 Parameter = cmd.Parameters.Add("@Weight", Convert.ToDouble(dTable.Rows[i1][PurchaseBillConstants.Weight].ToString()));
                                 Parameter = cmd.Parameters.Add("@Rate", Convert.ToDouble(dTable.Rows[i1][PurchaseBillConstants.Rate]));

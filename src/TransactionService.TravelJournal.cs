@@ -109,7 +109,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 SqlCmd.CommandType = CommandType.StoredProcedure;
                                 SqlCmd.Transaction = sqlTran;
                                 SqlParam = SqlCmd.Parameters
-                                                .Add("@VoucharId", Convert.ToInt64(VoucharId));
+                                                .Add("@VoucharId", VoucharId);
                                 SqlParam = SqlCmd.Parameters
                                                .Add("@BookingID", Convert.ToInt64(Dtl.Rows[j][TravelPurchaseBillConstant.BookingID]));
                                 SqlParam = SqlCmd.Parameters
@@ -306,7 +306,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
 
                                 SqlParam = SqlCmd.Parameters
-                                                .Add("@JournalId", Convert.ToInt64(JournalId));
+                                                .Add("@JournalId", JournalId);
                                 SqlParam = SqlCmd.Parameters
                                                .Add("@LedgerId", Convert.ToInt64(Dtl.Rows[j]["LedgerId"]));
                                 SqlParam = SqlCmd.Parameters
