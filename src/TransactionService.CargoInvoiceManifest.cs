@@ -250,7 +250,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 sParam = SqlCmd.Parameters.Add("@OpType", DT.Rows[_count1][Transaction.Cargomanifest.OpType].ToString());
                                 sParam = SqlCmd.Parameters.Add("@BookingDtl_ID", Convert.ToInt64(DT.Rows[_count1][Transaction.Cargomanifest.BookingDtl_ID]));                                 
                                 sParam = SqlCmd.Parameters.Add("@ClrRate", Convert.ToDecimal(DT.Rows[_count1][Transaction.Cargomanifest.ClrRate]));
-                                sParam = SqlCmd.Parameters.Add("@BKDtl_ID", Convert.ToString(BookingDtlId));
+                                sParam = SqlCmd.Parameters.Add("@BKDtl_ID", BookingDtlId);
                                 SqlCmd.ExecuteNonQuery();
 
 

@@ -115,7 +115,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 Parameter = cmd.Parameters.Add("@OpType", dTableShow.Rows[i1][Transaction.Couriermanifest.OpType].ToString());
                                 Parameter = cmd.Parameters.Add("@BookingDtl_ID", Convert.ToInt64(dTableShow.Rows[i1][Transaction.Couriermanifest.BookingDtl_ID]));
                                 Parameter = cmd.Parameters.Add("@ActWt", Convert.ToDecimal(dTableShow.Rows[i1][Transaction.Couriermanifest.ActWt]));
-                                Parameter = cmd.Parameters.Add("@BKDtl_ID", Convert.ToString(strBK));
+                                Parameter = cmd.Parameters.Add("@BKDtl_ID", strBK);
                                 cmd.ExecuteNonQuery();
 
                                 if (dRow[Transaction.Couriermanifest.OpType].ToString() != "Delete")
