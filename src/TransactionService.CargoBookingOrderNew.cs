@@ -40,7 +40,7 @@ namespace CALLAVEL.TARGET.BS.WebService
 
                         DeleteHistoryList DeleteHistoryList = new DeleteHistoryList();
                         DeleteHistoryList.TransactionId = Convert.ToInt64(drMasterTable[Cargo_BookingOrderConstatnts.BookOrderId]);
-                        DeleteHistoryList.TypeId = Convert.ToInt64(10);//Booking
+                        DeleteHistoryList.TypeId = 10;//Booking
                         DeleteHistoryList.Deletedby = Convert.ToInt64(drMasterTable[Cargo_BookingOrderConstatnts.ModifiedBy]);
 
                         DeleteHistorySave(DeleteHistoryList);
