@@ -25,7 +25,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             #region Conversion of XML Document into dataset
             DataSet dsXML = new DataSet();
             Int64 VoucharId = 0;
-            int drXML = 0;
+            int iRow = 0;
             dsXML = XMLDeSerializer.ConvertToDataSet(xmlDoc);
             #endregion Conversion of XML Document into dataset
             try
@@ -79,7 +79,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                         if (dsXML.Tables[PurchaseConstants.DtlTableName].Rows.Count != 0)
                         {
                             DataTable dtDetail = dsXML.Tables[PurchaseConstants.DtlTableName];
-                            for (drXML = 0; drXML < dtDetail.Rows.Count; drXML++)
+                            for (iRow = 0; iRow < dtDetail.Rows.Count; iRow++)
                             {
                                 cmdSave = new SqlCommand();
                                 prmSave = new SqlParameter();
@@ -88,18 +88,18 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 cmdSave.CommandType = CommandType.StoredProcedure;
                                 cmdSave.Transaction = sqlTran;
                                 prmSave = cmdSave.Parameters.Add("@VoucherID", VoucharId);
-                                prmSave = cmdSave.Parameters.Add("@PartyName", dtDetail.Rows[drXML][PurchaseConstants.DTLFromCustomer].ToString());
-                                prmSave = cmdSave.Parameters.Add("@CustomerId", dtDetail.Rows[drXML][PurchaseConstants.DTLFromCustomerID].ToString());
-                                prmSave = cmdSave.Parameters.Add("@ContactNo", dtDetail.Rows[drXML][PurchaseConstants.DTLContactNo].ToString());
-                                prmSave = cmdSave.Parameters.Add("@Currency_ID", Convert.ToInt64(dtDetail.Rows[drXML][PurchaseConstants.DTLCurrencyId]));
-                                prmSave = cmdSave.Parameters.Add("@CurrencyValue", Convert.ToDouble(dtDetail.Rows[drXML][PurchaseConstants.DTLPurchasedValue]));
-                                prmSave = cmdSave.Parameters.Add("@BuyingRate", Convert.ToDouble(dtDetail.Rows[drXML][PurchaseConstants.DTLBuyingRate].ToString()));
-                                prmSave = cmdSave.Parameters.Add("@BuyingAmount", Convert.ToDouble(dtDetail.Rows[drXML][PurchaseConstants.DTLBuyingAmount].ToString()));
-                                prmSave = cmdSave.Parameters.Add("@ThroughBank", Convert.ToInt64(dtDetail.Rows[drXML][PurchaseConstants.DTLThroughBank]));
-                                prmSave = cmdSave.Parameters.Add("@Source_ID", Convert.ToInt64(dtDetail.Rows[drXML][PurchaseConstants.DTLSourceFrom]));
-                                prmSave = cmdSave.Parameters.Add("@IDProof", dtDetail.Rows[drXML][PurchaseConstants.DTLIDProof].ToString());
-                                prmSave = cmdSave.Parameters.Add("@OpeningStock", dtDetail.Rows[drXML][PurchaseConstants.OpeningStock].ToString());
-                                prmSave = cmdSave.Parameters.Add("@OpType", dtDetail.Rows[drXML][PurchaseConstants.OpType].ToString());
+                                prmSave = cmdSave.Parameters.Add("@PartyName", dtDetail.Rows[iRow][PurchaseConstants.DTLFromCustomer].ToString());
+                                prmSave = cmdSave.Parameters.Add("@CustomerId", dtDetail.Rows[iRow][PurchaseConstants.DTLFromCustomerID].ToString());
+                                prmSave = cmdSave.Parameters.Add("@ContactNo", dtDetail.Rows[iRow][PurchaseConstants.DTLContactNo].ToString());
+                                prmSave = cmdSave.Parameters.Add("@Currency_ID", Convert.ToInt64(dtDetail.Rows[iRow][PurchaseConstants.DTLCurrencyId]));
+                                prmSave = cmdSave.Parameters.Add("@CurrencyValue", Convert.ToDouble(dtDetail.Rows[iRow][PurchaseConstants.DTLPurchasedValue]));
+                                prmSave = cmdSave.Parameters.Add("@BuyingRate", Convert.ToDouble(dtDetail.Rows[iRow][PurchaseConstants.DTLBuyingRate].ToString()));
+                                prmSave = cmdSave.Parameters.Add("@BuyingAmount", Convert.ToDouble(dtDetail.Rows[iRow][PurchaseConstants.DTLBuyingAmount].ToString()));
+                                prmSave = cmdSave.Parameters.Add("@ThroughBank", Convert.ToInt64(dtDetail.Rows[iRow][PurchaseConstants.DTLThroughBank]));
+                                prmSave = cmdSave.Parameters.Add("@Source_ID", Convert.ToInt64(dtDetail.Rows[iRow][PurchaseConstants.DTLSourceFrom]));
+                                prmSave = cmdSave.Parameters.Add("@IDProof", dtDetail.Rows[iRow][PurchaseConstants.DTLIDProof].ToString());
+                                prmSave = cmdSave.Parameters.Add("@OpeningStock", dtDetail.Rows[iRow][PurchaseConstants.OpeningStock].ToString());
+                                prmSave = cmdSave.Parameters.Add("@OpType", dtDetail.Rows[iRow][PurchaseConstants.OpType].ToString());
                                 cmdSave.ExecuteNonQuery();
                             }
                         }
@@ -134,7 +134,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             #region Conversion of XML Document into dataset
             DataSet dsXML = new DataSet();
             Int64 VoucharId = 0;
-            int drXML = 0;
+            int iRow = 0;
             dsXML = XMLDeSerializer.ConvertToDataSet(xmlDoc);
             #endregion Conversion of XML Document into dataset
             try
@@ -188,7 +188,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                         if (dsXML.Tables[SellConstants.DtlTableName].Rows.Count != 0)
                         {
                             DataTable dtDetail = dsXML.Tables[SellConstants.DtlTableName];
-                            for (drXML = 0; drXML < dtDetail.Rows.Count; drXML++)
+                            for (iRow = 0; iRow < dtDetail.Rows.Count; iRow++)
                             {
                                 cmdSave = new SqlCommand();
                                 prmSave = new SqlParameter();
@@ -197,19 +197,19 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 cmdSave.CommandType = CommandType.StoredProcedure;
                                 cmdSave.Transaction = sqlTran;
                                 prmSave = cmdSave.Parameters.Add("@SellID", VoucharId);
-                                prmSave = cmdSave.Parameters.Add("@PartyName", dtDetail.Rows[drXML][SellConstants.DTLFromCustomer].ToString());
-                                prmSave = cmdSave.Parameters.Add("@CustomerId", Convert.ToInt64(dtDetail.Rows[drXML][SellConstants.DTLFromCustomerID]));
-                                prmSave = cmdSave.Parameters.Add("@ContactNo", dtDetail.Rows[drXML][SellConstants.DTLContactNo].ToString());
-                                prmSave = cmdSave.Parameters.Add("@Currency_ID", Convert.ToInt64(dtDetail.Rows[drXML][SellConstants.DTLCurrencyId]));
-                                prmSave = cmdSave.Parameters.Add("@CurrencyValue", Convert.ToDouble(dtDetail.Rows[drXML][SellConstants.DTLPurchasedValue]));
-                                prmSave = cmdSave.Parameters.Add("@PurRate", Convert.ToDouble(dtDetail.Rows[drXML][SellConstants.DTLBuyingRate].ToString()));
-                                prmSave = cmdSave.Parameters.Add("@SellingRate", Convert.ToDouble(dtDetail.Rows[drXML][SellConstants.DTLSellingRate]));
-                                prmSave = cmdSave.Parameters.Add("@SellingAmount", Convert.ToDouble(dtDetail.Rows[drXML][SellConstants.DTLSellingAmount]));
-                                prmSave = cmdSave.Parameters.Add("@ThroughBank", Convert.ToInt64(dtDetail.Rows[drXML][SellConstants.DTLThroughBank]));
-                                prmSave = cmdSave.Parameters.Add("@Source_ID", Convert.ToInt64(dtDetail.Rows[drXML][SellConstants.DTLSourceFrom]));
-                                prmSave = cmdSave.Parameters.Add("@IDProof", dtDetail.Rows[drXML][SellConstants.DTLIDProof].ToString());
-                                prmSave = cmdSave.Parameters.Add("@NotSale", dtDetail.Rows[drXML][SellConstants.NotForSale].ToString());
-                                prmSave = cmdSave.Parameters.Add("@OpType", dtDetail.Rows[drXML][SellConstants.OpType].ToString());
+                                prmSave = cmdSave.Parameters.Add("@PartyName", dtDetail.Rows[iRow][SellConstants.DTLFromCustomer].ToString());
+                                prmSave = cmdSave.Parameters.Add("@CustomerId", Convert.ToInt64(dtDetail.Rows[iRow][SellConstants.DTLFromCustomerID]));
+                                prmSave = cmdSave.Parameters.Add("@ContactNo", dtDetail.Rows[iRow][SellConstants.DTLContactNo].ToString());
+                                prmSave = cmdSave.Parameters.Add("@Currency_ID", Convert.ToInt64(dtDetail.Rows[iRow][SellConstants.DTLCurrencyId]));
+                                prmSave = cmdSave.Parameters.Add("@CurrencyValue", Convert.ToDouble(dtDetail.Rows[iRow][SellConstants.DTLPurchasedValue]));
+                                prmSave = cmdSave.Parameters.Add("@PurRate", Convert.ToDouble(dtDetail.Rows[iRow][SellConstants.DTLBuyingRate].ToString()));
+                                prmSave = cmdSave.Parameters.Add("@SellingRate", Convert.ToDouble(dtDetail.Rows[iRow][SellConstants.DTLSellingRate]));
+                                prmSave = cmdSave.Parameters.Add("@SellingAmount", Convert.ToDouble(dtDetail.Rows[iRow][SellConstants.DTLSellingAmount]));
+                                prmSave = cmdSave.Parameters.Add("@ThroughBank", Convert.ToInt64(dtDetail.Rows[iRow][SellConstants.DTLThroughBank]));
+                                prmSave = cmdSave.Parameters.Add("@Source_ID", Convert.ToInt64(dtDetail.Rows[iRow][SellConstants.DTLSourceFrom]));
+                                prmSave = cmdSave.Parameters.Add("@IDProof", dtDetail.Rows[iRow][SellConstants.DTLIDProof].ToString());
+                                prmSave = cmdSave.Parameters.Add("@NotSale", dtDetail.Rows[iRow][SellConstants.NotForSale].ToString());
+                                prmSave = cmdSave.Parameters.Add("@OpType", dtDetail.Rows[iRow][SellConstants.OpType].ToString());
                                 cmdSave.ExecuteNonQuery();
                             }
                         }
@@ -244,7 +244,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             #region Conversion of XML Document into dataset
             DataSet dsXML = new DataSet();
             Int64 VoucharId = 0;
-            int drXML = 0;
+            int iRow = 0;
             dsXML = XMLDeSerializer.ConvertToDataSet(xmlDoc);
             #endregion Conversion of XML Document into dataset
             try
@@ -303,7 +303,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                         if (dsXML.Tables[Transaction.AccPaymentConstant.DtlTableName].Rows.Count != 0)
                         {
                             DataTable dtDetail = dsXML.Tables[Transaction.AccPaymentConstant.DtlTableName];
-                            for (drXML = 0; drXML < dtDetail.Rows.Count; drXML++)
+                            for (iRow = 0; iRow < dtDetail.Rows.Count; iRow++)
                             {
                                 cmdSave = new SqlCommand();
                                 prmSave = new SqlParameter();
@@ -313,14 +313,14 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 cmdSave.Transaction = sqlTran;
                                 prmSave = cmdSave.Parameters.Add("@PaymentId", VoucharId);
                                 prmSave = cmdSave.Parameters.Add("@ReceiptFrom", drTable[Transaction.AccPaymentConstant.PaymentTo].ToString());
-                                prmSave = cmdSave.Parameters.Add("@BillRef", dtDetail.Rows[drXML][Transaction.AccPaymentConstant.BillRef].ToString());
-                                prmSave = cmdSave.Parameters.Add("@Particulars", dtDetail.Rows[drXML][Transaction.AccPaymentConstant.Particulars].ToString());
-                                prmSave = cmdSave.Parameters.Add("@LedgerID", Convert.ToInt64(dtDetail.Rows[drXML][Transaction.AccPaymentConstant.LedgerID]));
-                                prmSave = cmdSave.Parameters.Add("@ShipperID", Convert.ToInt64(dtDetail.Rows[drXML][Transaction.AccPaymentConstant.ShipperID]));
-                                prmSave = cmdSave.Parameters.Add("@VoucharID", Convert.ToInt64(dtDetail.Rows[drXML][Transaction.AccPaymentConstant.VoucherID]));
-                                prmSave = cmdSave.Parameters.Add("@Amount", Convert.ToDouble(dtDetail.Rows[drXML][Transaction.AccPaymentConstant.Amount]));
-                                prmSave = cmdSave.Parameters.Add("@PaymentDtlId", Convert.ToInt64(dtDetail.Rows[drXML][Transaction.AccPaymentConstant.PaymentDtlId]));
-                                prmSave = cmdSave.Parameters.Add("@OpType", dtDetail.Rows[drXML][Transaction.AccPaymentConstant.OPtype].ToString());
+                                prmSave = cmdSave.Parameters.Add("@BillRef", dtDetail.Rows[iRow][Transaction.AccPaymentConstant.BillRef].ToString());
+                                prmSave = cmdSave.Parameters.Add("@Particulars", dtDetail.Rows[iRow][Transaction.AccPaymentConstant.Particulars].ToString());
+                                prmSave = cmdSave.Parameters.Add("@LedgerID", Convert.ToInt64(dtDetail.Rows[iRow][Transaction.AccPaymentConstant.LedgerID]));
+                                prmSave = cmdSave.Parameters.Add("@ShipperID", Convert.ToInt64(dtDetail.Rows[iRow][Transaction.AccPaymentConstant.ShipperID]));
+                                prmSave = cmdSave.Parameters.Add("@VoucharID", Convert.ToInt64(dtDetail.Rows[iRow][Transaction.AccPaymentConstant.VoucherID]));
+                                prmSave = cmdSave.Parameters.Add("@Amount", Convert.ToDouble(dtDetail.Rows[iRow][Transaction.AccPaymentConstant.Amount]));
+                                prmSave = cmdSave.Parameters.Add("@PaymentDtlId", Convert.ToInt64(dtDetail.Rows[iRow][Transaction.AccPaymentConstant.PaymentDtlId]));
+                                prmSave = cmdSave.Parameters.Add("@OpType", dtDetail.Rows[iRow][Transaction.AccPaymentConstant.OPtype].ToString());
                                 cmdSave.ExecuteNonQuery();
                             }
                         }
@@ -355,7 +355,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             #region Conversion of XML Document into dataset
             DataSet dsXML = new DataSet();
             Int64 VoucharId = 0;
-            int drXML = 0;
+            int iRow = 0;
             dsXML = XMLDeSerializer.ConvertToDataSet(xmlDoc);
             #endregion Conversion of XML Document into dataset
             try
@@ -415,7 +415,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                         if (dsXML.Tables[AccBillReceipt.DtlTableName].Rows.Count != 0)
                         {
                             DataTable dtDetail = dsXML.Tables[AccBillReceipt.DtlTableName];
-                            for (drXML = 0; drXML < dtDetail.Rows.Count; drXML++)
+                            for (iRow = 0; iRow < dtDetail.Rows.Count; iRow++)
                             {
                                 cmdSave = new SqlCommand();
                                 prmSave = new SqlParameter();
@@ -425,14 +425,14 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 cmdSave.Transaction = sqlTran;
                                 prmSave = cmdSave.Parameters.Add("@RecpId", VoucharId);
                                 prmSave = cmdSave.Parameters.Add("@ReceiptFrom", drTable[AccBillReceipt.ReceiptFrom].ToString());
-                                prmSave = cmdSave.Parameters.Add("@BillRefer", dtDetail.Rows[drXML][AccBillReceipt.BillRefer].ToString());
-                                prmSave = cmdSave.Parameters.Add("@VoucherId", Convert.ToInt64(dtDetail.Rows[drXML][AccBillReceipt.VoucherId]));
-                                prmSave = cmdSave.Parameters.Add("@LedgerId", Convert.ToInt64(dtDetail.Rows[drXML][AccBillReceipt.LedgerId]));
-                                prmSave = cmdSave.Parameters.Add("@Particulars", dtDetail.Rows[drXML][AccBillReceipt.Particulars].ToString());
-                                prmSave = cmdSave.Parameters.Add("@Amount", Convert.ToDouble(dtDetail.Rows[drXML][AccBillReceipt.Amount]));
-                                prmSave = cmdSave.Parameters.Add("@BillType", dtDetail.Rows[drXML][AccBillReceipt.BillType].ToString());
-                                prmSave = cmdSave.Parameters.Add("@ShipperID", Convert.ToInt64(dtDetail.Rows[drXML][AccBillReceipt.ShipperID]));
-                                prmSave = cmdSave.Parameters.Add("@OpType", dtDetail.Rows[drXML][AccBillReceipt.OPtype].ToString());
+                                prmSave = cmdSave.Parameters.Add("@BillRefer", dtDetail.Rows[iRow][AccBillReceipt.BillRefer].ToString());
+                                prmSave = cmdSave.Parameters.Add("@VoucherId", Convert.ToInt64(dtDetail.Rows[iRow][AccBillReceipt.VoucherId]));
+                                prmSave = cmdSave.Parameters.Add("@LedgerId", Convert.ToInt64(dtDetail.Rows[iRow][AccBillReceipt.LedgerId]));
+                                prmSave = cmdSave.Parameters.Add("@Particulars", dtDetail.Rows[iRow][AccBillReceipt.Particulars].ToString());
+                                prmSave = cmdSave.Parameters.Add("@Amount", Convert.ToDouble(dtDetail.Rows[iRow][AccBillReceipt.Amount]));
+                                prmSave = cmdSave.Parameters.Add("@BillType", dtDetail.Rows[iRow][AccBillReceipt.BillType].ToString());
+                                prmSave = cmdSave.Parameters.Add("@ShipperID", Convert.ToInt64(dtDetail.Rows[iRow][AccBillReceipt.ShipperID]));
+                                prmSave = cmdSave.Parameters.Add("@OpType", dtDetail.Rows[iRow][AccBillReceipt.OPtype].ToString());
                                 cmdSave.ExecuteNonQuery();
                             }
                         }
