@@ -243,7 +243,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             SqlParameter prmSave = new SqlParameter();
             #region Conversion of XML Document into dataset
             DataSet dsXML = new DataSet();
-            Int64 VoucharId = 0;
+            Int64 PaymentId = 0;
             int iRow = 0;
             dsXML = XMLDeSerializer.ConvertToDataSet(xmlDoc);
             #endregion Conversion of XML Document into dataset
@@ -290,11 +290,11 @@ namespace CALLAVEL.TARGET.BS.WebService
                     cmdSave.ExecuteNonQuery();
                     if (drTable[Transaction.AccPaymentConstant.OPtype].ToString() == "New")
                     {
-                        VoucharId = Convert.ToInt64(prmSave.Value);
+                        PaymentId = Convert.ToInt64(prmSave.Value);
                     }
                     else
                     {
-                        VoucharId = Convert.ToInt64(drTable[Transaction.AccPaymentConstant.PaymentId]);
+                        PaymentId = Convert.ToInt64(drTable[Transaction.AccPaymentConstant.PaymentId]);
                     }
                     #endregion
                     #region Save Line Items
@@ -311,7 +311,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 cmdSave.CommandText = "USP_PaymentDtlSave";
                                 cmdSave.CommandType = CommandType.StoredProcedure;
                                 cmdSave.Transaction = sqlTran;
-                                prmSave = cmdSave.Parameters.Add("@PaymentId", VoucharId);
+                                prmSave = cmdSave.Parameters.Add("@PaymentId", PaymentId);
                                 prmSave = cmdSave.Parameters.Add("@ReceiptFrom", drTable[Transaction.AccPaymentConstant.PaymentTo].ToString());
                                 prmSave = cmdSave.Parameters.Add("@BillRef", dtDetail.Rows[iRow][Transaction.AccPaymentConstant.BillRef].ToString());
                                 prmSave = cmdSave.Parameters.Add("@Particulars", dtDetail.Rows[iRow][Transaction.AccPaymentConstant.Particulars].ToString());
@@ -331,7 +331,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                     #endregion
                 }
                 sqlTran.Commit();
-                return Convert.ToString(VoucharId);
+                return Convert.ToString(PaymentId);
             }
             catch (SqlException SqlEx)
             {
@@ -354,7 +354,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             SqlParameter prmSave = new SqlParameter();
             #region Conversion of XML Document into dataset
             DataSet dsXML = new DataSet();
-            Int64 VoucharId = 0;
+            Int64 RecpId = 0;
             int iRow = 0;
             dsXML = XMLDeSerializer.ConvertToDataSet(xmlDoc);
             #endregion Conversion of XML Document into dataset
@@ -402,11 +402,11 @@ namespace CALLAVEL.TARGET.BS.WebService
                     cmdSave.ExecuteNonQuery();
                     if (drTable[AccBillReceipt.OPtype].ToString() == "New")
                     {
-                        VoucharId = Convert.ToInt64(prmSave.Value);
+                        RecpId = Convert.ToInt64(prmSave.Value);
                     }
                     else
                     {
-                        VoucharId = Convert.ToInt64(drTable[AccBillReceipt.RecpId]);
+                        RecpId = Convert.ToInt64(drTable[AccBillReceipt.RecpId]);
                     }
                     #endregion
                     #region Save Line Items
@@ -423,7 +423,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                                 cmdSave.CommandText = "USP_AccBillReceiptDtlSave";
                                 cmdSave.CommandType = CommandType.StoredProcedure;
                                 cmdSave.Transaction = sqlTran;
-                                prmSave = cmdSave.Parameters.Add("@RecpId", VoucharId);
+                                prmSave = cmdSave.Parameters.Add("@RecpId", RecpId);
                                 prmSave = cmdSave.Parameters.Add("@ReceiptFrom", drTable[AccBillReceipt.ReceiptFrom].ToString());
                                 prmSave = cmdSave.Parameters.Add("@BillRefer", dtDetail.Rows[iRow][AccBillReceipt.BillRefer].ToString());
                                 prmSave = cmdSave.Parameters.Add("@VoucherId", Convert.ToInt64(dtDetail.Rows[iRow][AccBillReceipt.VoucherId]));
@@ -443,7 +443,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                     #endregion
                 }
                 sqlTran.Commit();
-                return Convert.ToString(VoucharId);
+                return Convert.ToString(RecpId);
             }
             catch (SqlException SqlEx)
             {
