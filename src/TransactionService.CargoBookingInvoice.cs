@@ -229,11 +229,11 @@ namespace CALLAVEL.TARGET.BS.WebService
                     DataRow dr = myDS.Tables[InvoiceConstants.HdrTableName].Rows[0];
                     if (dr["OpType"].ToString() == OpTypeConstants.Delete)
                     {
-                        DeleteHistoryList DistoryList = new DeleteHistoryList();
-                        DistoryList.TransactionId = Convert.ToInt64(dr[InvoiceConstants.InvoiceId]);
-                        DistoryList.TypeId = 3;
-                        DistoryList.Deletedby = Convert.ToInt64(dr[InvoiceConstants.ModifyBy]);
-                        DeleteHistorySave(DistoryList);
+                        DeleteHistoryList deleteHistory = new DeleteHistoryList();
+                        deleteHistory.TransactionId = Convert.ToInt64(dr[InvoiceConstants.InvoiceId]);
+                        deleteHistory.TypeId = 3;
+                        deleteHistory.Deletedby = Convert.ToInt64(dr[InvoiceConstants.ModifyBy]);
+                        DeleteHistorySave(deleteHistory);
                     }
                     Cmd = new SqlCommand();
                     Param = new SqlParameter();

@@ -38,12 +38,12 @@ namespace CALLAVEL.TARGET.BS.WebService
                     if (drMasterTable["OpType"].ToString() == OpTypeConstants.Delete)
                     {
 
-                        DeleteHistoryList DeleteHistoryList = new DeleteHistoryList();
-                        DeleteHistoryList.TransactionId = Convert.ToInt64(drMasterTable[Cargo_BookingOrderConstatnts.BookOrderId]);
-                        DeleteHistoryList.TypeId = 10;//Booking
-                        DeleteHistoryList.Deletedby = Convert.ToInt64(drMasterTable[Cargo_BookingOrderConstatnts.ModifiedBy]);
+                        DeleteHistoryList deleteHistory = new DeleteHistoryList();
+                        deleteHistory.TransactionId = Convert.ToInt64(drMasterTable[Cargo_BookingOrderConstatnts.BookOrderId]);
+                        deleteHistory.TypeId = 10;//Booking
+                        deleteHistory.Deletedby = Convert.ToInt64(drMasterTable[Cargo_BookingOrderConstatnts.ModifiedBy]);
 
-                        DeleteHistorySave(DeleteHistoryList);
+                        DeleteHistorySave(deleteHistory);
 
 
 
