@@ -221,8 +221,8 @@ namespace CALLAVEL.TARGET.BS.WebService
                             DataTable dt = ds.Tables[Transaction.Cargomanifest.DtlTableName];
                             for (_count = 0; _count < dt.Rows.Count; _count++)
                             {
-                                Int64 BooKingID = Convert.ToInt64(dt.Rows[_count][Transaction.Cargomanifest.BookingDtl_ID]);
-                                _bookingDtlId.Add(BooKingID);
+                                Int64 BookingDtlIDRow = Convert.ToInt64(dt.Rows[_count][Transaction.Cargomanifest.BookingDtl_ID]);
+                                _bookingDtlId.Add(BookingDtlIDRow);
 
 
                             }

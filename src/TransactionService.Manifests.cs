@@ -88,8 +88,8 @@ namespace CALLAVEL.TARGET.BS.WebService
                             DataTable dTable = XMLDataSet.Tables[Transaction.Couriermanifest.DtlTableName];
                             for (int K = 0; K < dTable.Rows.Count; K++)
                             {
-                                Int64 BookingIDRow = Convert.ToInt64(dTable.Rows[K][Transaction.Couriermanifest.BookingDtl_ID]);
-                                lstBookingDtl.Add(BookingIDRow);
+                                Int64 BookingDtlIDRow = Convert.ToInt64(dTable.Rows[K][Transaction.Couriermanifest.BookingDtl_ID]);
+                                lstBookingDtl.Add(BookingDtlIDRow);
                             }
                             StringBuilder sbBk = new StringBuilder();
                             for (int l = 0; l < lstBookingDtl.Count; l++)
