@@ -824,7 +824,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                 command.Connection = SqlCon;
                 command.CommandText = "Usp_Return_Parameters";
                 command.CommandType = CommandType.StoredProcedure;
-                Param = command.Parameters.AddWithValue("@Company_ID", Convert.ToInt64(Company_ID));
+                Param = command.Parameters.AddWithValue("@Company_ID", Company_ID);
                 adapter.SelectCommand = command;
                 adapter.Fill(DataSet);
                 Xdoc = new XmlDocument();
@@ -937,7 +937,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                 SqlCmd.CommandType = CommandType.StoredProcedure;
                 SqlCmd.Transaction = sqlTran;
 
-                Param = SqlCmd.Parameters.Add("@UserId", Convert.ToInt64(lngUserId));
+                Param = SqlCmd.Parameters.Add("@UserId", lngUserId);
                 Param = SqlCmd.Parameters.Add("@UPassword", StrPassword.ToString());
                 SqlCmd.ExecuteNonQuery();
                 SqlCmd = null;
@@ -1060,7 +1060,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                 SqlCmd.Transaction = sqlTran;
 
 
-                Param = SqlCmd.Parameters.Add("@Company_Id", Convert.ToInt64(Company_Id));
+                Param = SqlCmd.Parameters.Add("@Company_Id", Company_Id);
 
                 SqlDataAdap = new SqlDataAdapter(SqlCmd);
                 SqlDataAdap.Fill(DS);
@@ -1527,7 +1527,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                 SqlCmd.Connection = SqlCon;
                 SqlCmd.CommandText = "bUserDet";
                 SqlCmd.CommandType = CommandType.StoredProcedure;
-                Param = SqlCmd.Parameters.Add("@Userid", Convert.ToInt64(lngUserid));
+                Param = SqlCmd.Parameters.Add("@Userid", lngUserid);
 
                 SqlDataAdap = new SqlDataAdapter(SqlCmd);
                 SqlDataAdap.Fill(DS);
