@@ -737,7 +737,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             {
                 if (sqlTran != null) sqlTran.Rollback();
                 DisposeConnect();
-                return exp.Message.ToString();
+                return exp.Message;
             }
             return null;
         }
@@ -867,7 +867,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             }
             catch (Exception ex)
             {
-                string FailedMessage = "Back Up Process Failed, Please Check Configured Backup File Path :  " + SqlCon.DataSource.ToString() + "\\\\" + BackupPath;
+                string FailedMessage = "Back Up Process Failed, Please Check Configured Backup File Path :  " + SqlCon.DataSource + "\\\\" + BackupPath;
                 DisposeConnect();
                 return FailedMessage;
             }
