@@ -273,7 +273,6 @@ namespace CALLAVEL.TARGET.BS.WebService
                 SqlDataAdap.Fill(DS);
                 DisposeConnect();
 
-                Xdoc = new XmlDocument();
                 Xdoc = GetXMLDoc(DS);
                 Parameters = null;
 
@@ -334,7 +333,6 @@ namespace CALLAVEL.TARGET.BS.WebService
                 SqlDataAdap.Fill(DS);
                 DisposeConnect();
 
-                Xdoc = new XmlDocument();
                 Xdoc = GetXMLDoc(DS);
 
 
@@ -406,7 +404,6 @@ namespace CALLAVEL.TARGET.BS.WebService
                 Sqlda.Fill(DS);
                 DisposeConnect();
 
-                dsPROC = new DataSet();
                 dsPROC = DS;
                 Parameters = null;
             }
@@ -475,7 +472,6 @@ namespace CALLAVEL.TARGET.BS.WebService
                 Sqlda.Fill(DS);
                 DisposeConnect();
 
-                Xdoc = new XmlDocument();
                 Xdoc = GetXMLDoc(DS);
                 Parameters = null;
             }
@@ -657,7 +653,6 @@ namespace CALLAVEL.TARGET.BS.WebService
                 param = command.Parameters.Add("@Product", Product);
                 adapter.SelectCommand = command;
                 adapter.Fill(DataSet);
-                Xdoc = new XmlDocument();
                 Xdoc = GetXMLDoc(DataSet);
 
             }
@@ -827,7 +822,6 @@ namespace CALLAVEL.TARGET.BS.WebService
                 Param = command.Parameters.AddWithValue("@Company_ID", Company_ID);
                 adapter.SelectCommand = command;
                 adapter.Fill(DataSet);
-                Xdoc = new XmlDocument();
                 Xdoc = GetXMLDoc(DataSet);
 
             }
