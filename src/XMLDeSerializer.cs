@@ -29,7 +29,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                         {
                             cnode = node.ChildNodes[Convert.ToInt32(i)];
                             tbl.Columns.Add(cnode.Name);
-                            drow[cnode.Name] = node.ChildNodes[Convert.ToInt32(i)].InnerText.ToString();
+                            drow[cnode.Name] = node.ChildNodes[Convert.ToInt32(i)].InnerText;
                         }
                         tbl.Rows.Add(drow);
                         ds.Tables.Add(tbl);
@@ -41,7 +41,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                         {
                             cnode = node.ChildNodes[Convert.ToInt32(i)];
                             if (!tbl.Columns.Contains(cnode.Name)) tbl.Columns.Add(cnode.Name);
-                            drow[cnode.Name] = node.ChildNodes[Convert.ToInt32(i)].InnerText.ToString();
+                            drow[cnode.Name] = node.ChildNodes[Convert.ToInt32(i)].InnerText;
                         }
                         tbl.Rows.Add(drow);
                     }
