@@ -48,9 +48,9 @@ namespace CALLAVEL.TARGET.BS.WebService
                         rw = Tb.NewRow();
                         for (C = 0; C < xnode.ChildNodes.Count; C++)
                         {
-                            xn = xnode.ChildNodes[Convert.ToInt32(C)];
+                            xn = xnode.ChildNodes[C];
                             Tb.Columns.Add(xn.Name);
-                            rw[xn.Name] = xnode.ChildNodes[C].InnerText.ToString();
+                            rw[xn.Name] = xnode.ChildNodes[C].InnerText;
                         }
                         Tb.Rows.Add(rw);
                         AdoDs.Tables.Add(Tb);
@@ -60,9 +60,9 @@ namespace CALLAVEL.TARGET.BS.WebService
                         rw = Tb.NewRow();
                         for (C = 0; C < xnode.ChildNodes.Count; C++)
                         {
-                            xn = xnode.ChildNodes[Convert.ToInt32(C)];
+                            xn = xnode.ChildNodes[C];
                             if (!Tb.Columns.Contains(xn.Name)) Tb.Columns.Add(xn.Name);
-                            rw[xn.Name] = xnode.ChildNodes[C].InnerText.ToString();
+                            rw[xn.Name] = xnode.ChildNodes[C].InnerText;
                         }
                         Tb.Rows.Add(rw);
                     }
