@@ -25,7 +25,7 @@ namespace CALLAVEL.TARGET.BS.WebService
         public static DataSet cnvtToDs(XmlDocument xdoc)
         {
             DataSet AdoDs = null;
-            string RootName = null;
+            string TableName = null;
             int i = 0;
             int C = 0;
             XmlNode xn = default(XmlNode);
@@ -41,10 +41,10 @@ namespace CALLAVEL.TARGET.BS.WebService
             {
                 foreach (XmlNode xnode in xdoc.DocumentElement.ChildNodes)
                 {
-                    if (RootName != xnode.Name)
+                    if (TableName != xnode.Name)
                     {
-                        RootName = xnode.Name;
-                        Tb = new DataTable(RootName);
+                        TableName = xnode.Name;
+                        Tb = new DataTable(TableName);
                         rw = Tb.NewRow();
                         for (C = 0; C < xnode.ChildNodes.Count; C++)
                         {
