@@ -54,7 +54,7 @@ namespace CALLAVEL.TARGET.BS.WebService.FileUpload
                         lblmsg.ForeColor = Color.Red;
                         return;
                     }
-                    else if (objfile.Exists & (Convert.ToString(lbloptype.Text) == "EDIT"))
+                    else if (objfile.Exists & (lbloptype.Text == "EDIT"))
                     {
                         objfile.Delete();
                         this.FileUpload1.SaveAs(strfilepath);
