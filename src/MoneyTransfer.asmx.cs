@@ -60,7 +60,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             System.Data.SqlClient.SqlCommand SqlCmdTmp = null;  //Declare sqlcommand
             SqlParameter prm = new SqlParameter();              //Declare SQL Parameter
             DataSet dsInfo = new DataSet();
-            long strBankID = 0;
+            long lngBankID = 0;
 
             dsInfo = CALLAVEL.TARGET.BS.WebService.XMLDeSerializer.ConvertToDataSet(xmlDoc);
 
@@ -117,16 +117,16 @@ namespace CALLAVEL.TARGET.BS.WebService
 
                     if (RowHead[MoneyTransferBankMaster.OpType].ToString() == "New")
                     {
-                        strBankID = Convert.ToInt64(prm.Value);
+                        lngBankID = Convert.ToInt64(prm.Value);
                     }
                     else
                     {
-                        strBankID = Convert.ToInt64(RowHead[MoneyTransferBankMaster.BankID]);
+                        lngBankID = Convert.ToInt64(RowHead[MoneyTransferBankMaster.BankID]);
                     }
                 }
                 sqlTran.Commit();//adding
                 //returning Bank ID
-                return Convert.ToString(strBankID);
+                return Convert.ToString(lngBankID);
             }
             catch (SqlException ex)
             {
@@ -155,7 +155,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             System.Data.SqlClient.SqlCommand SqlCmdTmp = null;  //Declare sqlcommand
             SqlParameter prm = new SqlParameter();              //Declare SQL Parameter
             DataSet dsInfo = new DataSet();
-            long strBankID = 0;
+            long lngCompanyID = 0;
 
             dsInfo = CALLAVEL.TARGET.BS.WebService.XMLDeSerializer.ConvertToDataSet(xmlDoc);
 
@@ -209,16 +209,16 @@ namespace CALLAVEL.TARGET.BS.WebService
 
                     if (RowHead[MoneyTransferSourceCompanyMaster.OpType].ToString() == "New")
                     {
-                        strBankID = Convert.ToInt64(prm.Value);
+                        lngCompanyID = Convert.ToInt64(prm.Value);
                     }
                     else
                     {
-                        strBankID = Convert.ToInt64(RowHead[MoneyTransferSourceCompanyMaster.CompanyID]);
+                        lngCompanyID = Convert.ToInt64(RowHead[MoneyTransferSourceCompanyMaster.CompanyID]);
                     }
                 }
                 sqlTran.Commit();//adding
                 //returning Company ID
-                return Convert.ToString(strBankID);
+                return Convert.ToString(lngCompanyID);
             }
             catch (SqlException ex)
             {
@@ -247,7 +247,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             System.Data.SqlClient.SqlCommand SqlCmdTmp = null;  //Declare sqlcommand
             SqlParameter prm = new SqlParameter();              //Declare SQL Parameter
             DataSet dsInfo = new DataSet();
-            long strCustomerPayID = 0;
+            long lngCustomerPayID = 0;
 
             dsInfo = CALLAVEL.TARGET.BS.WebService.XMLDeSerializer.ConvertToDataSet(xmlDoc);
 
@@ -313,16 +313,16 @@ namespace CALLAVEL.TARGET.BS.WebService
 
                     if (RowHead[MoneyTransferCustomerPayment.OpType].ToString() == "New")
                     {
-                        strCustomerPayID = Convert.ToInt64(prm.Value);
+                        lngCustomerPayID = Convert.ToInt64(prm.Value);
                     }
                     else
                     {
-                        strCustomerPayID = Convert.ToInt64(RowHead[MoneyTransferCustomerPayment.PaymentID]);
+                        lngCustomerPayID = Convert.ToInt64(RowHead[MoneyTransferCustomerPayment.PaymentID]);
                     }
                 }
                 sqlTran.Commit();//adding
                 //returning CustomerPayID ID
-                return Convert.ToString(strCustomerPayID);
+                return Convert.ToString(lngCustomerPayID);
             }
             catch (SqlException ex)
             {
@@ -351,7 +351,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             System.Data.SqlClient.SqlCommand SqlCmdTmp = null;  //Declare sqlcommand
             SqlParameter prm = new SqlParameter();              //Declare SQL Parameter
             DataSet dsInfo = new DataSet();
-            long strTransferID = 0;
+            long lngTransferID = 0;
 
             dsInfo = CALLAVEL.TARGET.BS.WebService.XMLDeSerializer.ConvertToDataSet(xmlDoc);
 
@@ -418,16 +418,16 @@ namespace CALLAVEL.TARGET.BS.WebService
 
                     if (RowHead[MoneyTransferSenderBooking.Optype].ToString() == "New")
                     {
-                        strTransferID = Convert.ToInt64(prm.Value);
+                        lngTransferID = Convert.ToInt64(prm.Value);
                     }
                     else
                     {
-                        strTransferID = Convert.ToInt64(RowHead[MoneyTransferSenderBooking.TransferId]);
+                        lngTransferID = Convert.ToInt64(RowHead[MoneyTransferSenderBooking.TransferId]);
                     }
                 }
                 sqlTran.Commit();//adding
                 //returning Transfer ID
-                return Convert.ToString(strTransferID);
+                return Convert.ToString(lngTransferID);
             }
             catch (SqlException ex)
             {
@@ -456,7 +456,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             System.Data.SqlClient.SqlCommand SqlCmdTmp = null;  //Declare sqlcommand
             SqlParameter prm = new SqlParameter();              //Declare SQL Parameter
             DataSet dsInfo = new DataSet();
-            long strReceiptID = 0;
+            long lngReceiptID = 0;
 
             dsInfo = CALLAVEL.TARGET.BS.WebService.XMLDeSerializer.ConvertToDataSet(xmlDoc);
 
@@ -510,16 +510,16 @@ namespace CALLAVEL.TARGET.BS.WebService
 
                     if (RowHead[MoneyTransferBankReceipt.OpType].ToString() == "New")
                     {
-                        strReceiptID = Convert.ToInt64(prm.Value);
+                        lngReceiptID = Convert.ToInt64(prm.Value);
                     }
                     else
                     {
-                        strReceiptID = Convert.ToInt64(RowHead[MoneyTransferBankReceipt.ReceiptId]);
+                        lngReceiptID = Convert.ToInt64(RowHead[MoneyTransferBankReceipt.ReceiptId]);
                     }
                 }
                 sqlTran.Commit();//adding
                 //returning Receipt ID
-                return Convert.ToString(strReceiptID);
+                return Convert.ToString(lngReceiptID);
             }
             catch (SqlException ex)
             {
@@ -548,7 +548,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             System.Data.SqlClient.SqlCommand SqlCmdTmp = null;  //Declare sqlcommand
             SqlParameter prm = new SqlParameter();              //Declare SQL Parameter
             DataSet dsInfo = new DataSet();
-            long strReceiptDetailID = 0;
+            long lngReceiptDetailID = 0;
 
             dsInfo = CALLAVEL.TARGET.BS.WebService.XMLDeSerializer.ConvertToDataSet(xmlDoc);
 
@@ -579,16 +579,16 @@ namespace CALLAVEL.TARGET.BS.WebService
 
                     if (RowHead[MoneyTransferBankReceipt.OpType].ToString() == "New")
                     {
-                        strReceiptDetailID = Convert.ToInt64(prm.Value);
+                        lngReceiptDetailID = Convert.ToInt64(prm.Value);
                     }
                     else
                     {
-                        strReceiptDetailID = Convert.ToInt64(RowHead[MoneyTransferBankReceipt.ReceiptDetailId]);
+                        lngReceiptDetailID = Convert.ToInt64(RowHead[MoneyTransferBankReceipt.ReceiptDetailId]);
                     }
                 }
                 sqlTran.Commit();//adding
                 //returning Receipt Detail ID
-                return Convert.ToString(strReceiptDetailID);
+                return Convert.ToString(lngReceiptDetailID);
             }
             catch (SqlException ex)
             {
@@ -617,7 +617,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             System.Data.SqlClient.SqlCommand SqlCmdTmp = null;  //Declare sqlcommand
             SqlParameter prm = new SqlParameter();              //Declare SQL Parameter
             DataSet dsInfo = new DataSet();
-            long strPaymentID = 0;
+            long lngPaymentID = 0;
 
             dsInfo = CALLAVEL.TARGET.BS.WebService.XMLDeSerializer.ConvertToDataSet(xmlDoc);
 
@@ -645,7 +645,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                     SqlCmdTmp.ExecuteNonQuery();
                 }
                 sqlTran.Commit();//adding
-                return Convert.ToString(strPaymentID);
+                return Convert.ToString(lngPaymentID);
             }
             catch (SqlException ex)
             {
@@ -674,7 +674,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             System.Data.SqlClient.SqlCommand SqlCmdTmp = null;  //Declare sqlcommand
             SqlParameter prm = new SqlParameter();              //Declare SQL Parameter
             DataSet dsInfo = new DataSet();
-            long strPaymentID = 0;
+            long lngPaymentID = 0;
 
             dsInfo = CALLAVEL.TARGET.BS.WebService.XMLDeSerializer.ConvertToDataSet(xmlDoc);
 
@@ -702,7 +702,7 @@ namespace CALLAVEL.TARGET.BS.WebService
                     SqlCmdTmp.ExecuteNonQuery();
                 }
                 sqlTran.Commit();//adding
-                return Convert.ToString(strPaymentID);
+                return Convert.ToString(lngPaymentID);
             }
             catch (SqlException ex)
             {
@@ -731,7 +731,7 @@ namespace CALLAVEL.TARGET.BS.WebService
             System.Data.SqlClient.SqlCommand SqlCmdTmp = null;  //Declare sqlcommand
             SqlParameter prm = new SqlParameter();              //Declare SQL Parameter
             DataSet dsInfo = new DataSet();
-            long strAgentID = 0;
+            long lngAgentID = 0;
 
             dsInfo = CALLAVEL.TARGET.BS.WebService.XMLDeSerializer.ConvertToDataSet(xmlDoc);
 
@@ -780,16 +780,16 @@ namespace CALLAVEL.TARGET.BS.WebService
 
                     if (RowHead[ForexAgentClass.OpType].ToString() == "New")
                     {
-                        strAgentID = Convert.ToInt64(prm.Value);
+                        lngAgentID = Convert.ToInt64(prm.Value);
                     }
                     else
                     {
-                        strAgentID = Convert.ToInt64(RowHead[ForexAgentClass.AgentID]);
+                        lngAgentID = Convert.ToInt64(RowHead[ForexAgentClass.AgentID]);
                     }
                 }
                 sqlTran.Commit();//adding
                 //returning Agent ID
-                return Convert.ToString(strAgentID);
+                return Convert.ToString(lngAgentID);
             }
             catch (SqlException ex)
             {
