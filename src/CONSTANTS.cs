@@ -1,6 +1,6 @@
 // The constants the web methods read: DataSet table and column names, and the OpType words.
-// A column constant's value is its own name, unless another line of the code reads the same column under another name;
-// a table constant is its class's name without the Constants suffix.
+// A constant's value is its own name (a table's: its class's name without the Constants suffix, plus the member's suffix
+// for a second table of the class), unless another line of the code reads the same column or table under another name.
 
 namespace ASK.TIMMS.CONSTANTS
 {
